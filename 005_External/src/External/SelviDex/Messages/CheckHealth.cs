@@ -1,0 +1,27 @@
+using System;
+using LanveRix.RPC;
+using External.SelviDex.Messages;
+
+namespace External.SelviDex.Messages
+{
+    /// <summary>
+    /// Has no payload. The message id alone is the health check.
+    /// </summary>
+    [RPCID((UInt16)419)]
+    public class CheckHealth : RPCMessage
+    {
+        #region RPCMessage Overrides
+
+        public override void ReadData(RPCReader r)
+        {
+            // No data
+        }
+
+        public override void WriteData(RPCWriter w)
+        {
+            // No data
+        }
+
+        #endregion
+    }
+}
