@@ -4,7 +4,8 @@
  * simpler image when unset. FMouseOver and FButtonDown record pointer and button state between
  * events. While the button is held, entering or leaving does not change the image, and release
  * picks the hover or normal image. When ShowHint is set, each hover rebuilds a tooltip showing the
- * translated Hint.
+ * translated Hint. A toggle button (IsToggle) flips its toggled state on each click; while toggled
+ * it rests on ImageToggled instead of ImageNormal.
  */
 using System;
 using System.ComponentModel;
@@ -12,7 +13,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using Translator;
 
-namespace DriverManager.Controls
+namespace Components
 {
     public class ImageButton : PictureBox
     {
@@ -24,6 +25,8 @@ namespace DriverManager.Controls
         protected Image FImageDown;
         protected Image FImageNormal;
         protected Image FImageToggled;
+        protected bool FIsToggle;
+        protected bool FToggled;
 
         /// <summary>
         /// Set on enter and cleared on leave; read on release to choose between ImageOver and
@@ -143,6 +146,36 @@ namespace DriverManager.Controls
             set { FImageToggled = value; }
         }
 
+        public bool IsToggle
+        {
+            get { return FIsToggle; }
+            set { FIsToggle = value; }
+        }
+
+        /// <summary>
+        /// The toggled state; setting it shows the image the button rests on.
+        /// </summary>
+        public bool SetToggled
+        {
+            get { return FToggled; }
+            set { FToggled = value; Image = ImageRest; }
+        }
+
+        private Image ImageRest
+        {
+            get { return FToggled && FImageToggled != null ? FImageToggled : FImageNormal; }
+        }
+
+        protected override void OnClick(EventArgs e)
+        {
+            if (FIsToggle)
+            {
+                FToggled = !FToggled;
+            }
+
+            base.OnClick(e);
+        }
+
         /// <summary>
         /// Within this class, every image change goes through this wrapper to base.Image.
         /// </summary>
@@ -192,7 +225,7 @@ namespace DriverManager.Controls
                     return;
                 }
 
-                Image = FImageNormal;
+                Image = ImageRest;
             }
             finally
             {
@@ -232,14 +265,14 @@ namespace DriverManager.Controls
                 FButtonDown = false;
 
                 // ImageOver is shown only if the pointer is still counted as inside; otherwise
-                // ImageNormal is shown.
+                // the image the button rests on is shown.
                 if (FMouseOver && FImageOver != null)
                 {
                     Image = FImageOver;
                 }
                 else
                 {
-                    Image = FImageNormal;
+                    Image = ImageRest;
                 }
             }
 
