@@ -8,6 +8,9 @@ using LanveRix.Data;
 using LanveRix.RPC;
 using Xunit;
 
+// The tests share one database and the registry: they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests
 {
     public class RPCTests

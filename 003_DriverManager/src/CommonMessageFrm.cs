@@ -3,10 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
-using DriverManager.DriverController;
-using DriverManager.LoginManager;
-using External.Components;
-using External.SelviDex.ClientInterfaces;
 using External.SelviDex.Messages;
 
 using Settings = DriverManager.Properties.Settings;

@@ -1,6 +1,3 @@
-using Drivers;
-using Geometry;
-
 namespace DriverManager
 {
     public enum ManagerMode
@@ -26,6 +23,15 @@ namespace DriverManager
     {
         Driver,
         User
+    }
+
+    /// <summary>
+    /// Driver states beyond the base states 1..5.
+    /// </summary>
+    public enum ExtendedState
+    {
+        Finish = 6,
+        Error = 7
     }
 
     public delegate void TEventOperation(int Sender, int AEventID);

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using GMap.NET;
 using GMap.NET.WindowsForms;
-using GMap.NET.WindowsForms.Markers;
-using Data;
 using Translator;
 
 namespace DriverManager

@@ -13,7 +13,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using GMap.NET.MapProviders;
 using GMap.NET.WindowsForms;
-using GMap.NET.WindowsForms.Markers;
 using GMap.NET;
 using System.Threading;
 using System.Data;
@@ -23,6 +22,7 @@ using System.Linq;
 using System.Text;
 using HaversineFormula;
 using DriverManager.Controls;
+using Components;
 using GMap.NET.WindowsForms.ToolTips;
 using DriverManager.Properties;
 
@@ -941,7 +941,7 @@ namespace DriverManager
 
                 for (Int32 i = FEventObjectMarkers.Markers.Count - 1; i > -1; i--)
                 {
-                    if (!(_processedObjects.Contains((FEventObjectMarkers.Markers[i] as GMapMarkerImage).ID)))
+                    if (!(_processedObjects.Contains((int)(FEventObjectMarkers.Markers[i] as GMapMarkerImage).ID)))
                     {
                         FEventObjectMarkers.Markers.RemoveAt(i);
                     }

@@ -3,49 +3,10 @@ using System.Collections.Generic;
 using GMap.NET;
 using GMap.NET.WindowsForms;
 using System.Drawing;
+using Components;
 
 namespace DriverManager
 {
-    public class GMapMarkerImage : GMapMarker
-    {
-        public int ID { get; set; }
-        private Image img;
-        public Image MarkerImage
-        {
-            get { return img; }
-            set
-            {
-                img = value;
-                if (img != null)
-                {
-                    Size = img.Size;
-                    Offset = new Point(-Size.Width / 2, -Size.Height / 2);
-                }
-            }
-        }
-
-        public Nullable<float> Bearing;
-
-        public GMapMarkerImage(PointLatLng p, Image image, int AID)
-            : base(p)
-        {
-            ID = AID;
-            img = image;
-            if (img == null)
-                return;
-            Size = img.Size;
-            Offset = new Point(-Size.Width / 2, -Size.Height / 2);
-        }
-
-        public override void OnRender(Graphics g)
-        {
-            if (img == null)
-                return;
-
-            g.DrawImage(img, LocalPosition.X, LocalPosition.Y, Size.Width, Size.Height);
-        }
-    }
-
     public class MeldenixNavMarker : GMapMarkerImage
     {
         protected string FTooltipTextFormat;
@@ -56,6 +17,15 @@ namespace DriverManager
         protected bool FMarkerActivatedByClick;
         protected bool FUseCompactTooltipFormat;
         protected static object FCS = new object();
+
+        /// <summary>
+        /// The driver and object markers keep int IDs over the shared marker's long ID.
+        /// </summary>
+        public new int ID
+        {
+            get { return (int)base.ID; }
+            set { base.ID = value; }
+        }
 
         public MeldenixNavMarker(PointLatLng p, Image image, int AID) 
             : base(p, image, AID) 
@@ -309,6 +279,27 @@ namespace DriverManager
         {
             ShowName = false;
             ShowSpeed = false;
+            ShowLatitude = false;
+            ShowLongitude = false;
+        }
+        public object Copy()
+        {
+            return this.MemberwiseClone();
+        }
+    }
+
+    public class ObjectTooltipConfig
+    {
+        public bool ShowName { get; set; }
+        public bool ShowAddress { get; set; }
+        public bool ShowNumber { get; set; }
+        public bool ShowLatitude { get; set; }
+        public bool ShowLongitude { get; set; }
+        public ObjectTooltipConfig()
+        {
+            ShowName = false;
+            ShowAddress = false;
+            ShowNumber = false;
             ShowLatitude = false;
             ShowLongitude = false;
         }

@@ -5,12 +5,9 @@
 using System.Xml.Serialization;
 using System.Data.SqlClient;
 using System.ComponentModel;
-using Microsoft.SqlServer.Management.Smo;
 
 namespace DriverManager
 {
-    public enum OriginType { notActive, Active };
-
     public class UserNote : INotifyPropertyChanged
     {
         private OriginType FOrigin;

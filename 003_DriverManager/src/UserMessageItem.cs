@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using LanveRix.External.SelviDex.Messages;
+using External.SelviDex.Messages;
 
 namespace DriverManager
 {

@@ -4,18 +4,12 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using LanveRix.External.SelviDex.MeldenixObjects;
 using LanveRix.External.SelviDex.Messages;
 using System.Data.SqlClient;
 using LanveRix;
-using LanveRix.External.SelviDex.MeldenixObjects.DriverInformation;
-using MapLogic;
-using MapLogic.MapObjects;
 using Translator;
 using System.Collections.Concurrent;
 using External.SelviDex.Messages;
-using External.SelviDex.MeldenixObjects.Miscellaneous;
-using External.SelviDex.MeldenixObjects.DriverInformation;
 
 namespace DriverManager
 {
@@ -101,8 +95,8 @@ namespace DriverManager
             int LDbDriverId = Convert.ToInt32(LDriverId);
             // Unassigning from the menu only sends a release request with the flag set; the rest
             // of the flow is left to whatever handles the reply.
-            ManagerClass.Connection.Send(new OwnershipRequest(LDbDriverId, true, Operation.Release,
-                OwneshipType.ByDriver, 0));
+            ManagerClass.Connection.Send(new OwnershipRequest(LDbDriverId, true, Operation.EventUnassignment,
+                OwneshipType.Acquire, 0));
         }
 
         // main menu item clicked
@@ -544,10 +538,10 @@ namespace DriverManager
                 LDbDriverId, 
                 Convert.ToInt32(LEventId), 
                 Convert.ToInt32(LMeldenixId),
-                GenerateEventNote.NoteType.Canceled);
+                GenerateEventNote.NoteType.CancelEvent);
             // take ownership
-            ManagerClass.Connection.Send(new OwnershipRequest(LDbDriverId, true, Operation.Cancel,
-                OwneshipType.ByDriver, 0));
+            ManagerClass.Connection.Send(new OwnershipRequest(LDbDriverId, true, Operation.EventCancellation,
+                OwneshipType.Acquire, 0));
         }
 
     }

@@ -10,10 +10,7 @@ using External.SelviDex.Messages;
 using System.Threading;
 using GMap.NET;
 using GMap.NET.WindowsForms;
-using GMap.NET.WindowsForms.Markers;
-using Components.SegmentedBar;
 using System.Drawing;
-using DriverManager.Tools;
 
 namespace DriverManager
 {
@@ -82,12 +79,12 @@ namespace DriverManager
         driverID, 
         Convert.ToInt32(eventIDObj), 
         Convert.ToInt32(meldenixIDObj),
-        GenerateEventNote.NoteType.Cancellation
+        GenerateEventNote.NoteType.CancelPendingEvent
         );
       // Cancellation happens in two steps. This sends only an ownership claim for the driver and
       // stores the details, in the order driver, event, Meldenix id and note type. CancelEvent later
       // reads these stored details to send the actual unassign and note messages.
-      ManagerClass.Connection.Send(new OwnershipRequest(driverID, true, Operation.TryClaim, OwneshipType.Driver, 0));
+      ManagerClass.Connection.Send(new OwnershipRequest(driverID, true, Operation.EventCancellation, OwneshipType.Acquire, 0));
 
     }
 
@@ -113,13 +110,13 @@ namespace DriverManager
 			// Any result not listed here is ignored without a message.
 			switch (AMessage.Result)
 			{
-				case AssignmentResult.BusyWithDriver:
+				case AssignmentResult.OwnershipNotAcquired:
 					MessageBox.Show(Translator.Translation.Translate("failAssignEvent_driverIsTaken", Translator.TranslationType.EventNotification), 
 					Translator.Translation.Translate("Error", Translator.TranslationType.EventNotification), 
 					MessageBoxButtons.OK, 
 					MessageBoxIcon.Error);
 					break;
-				case AssignmentResult.Assigned:
+				case AssignmentResult.AssignedAsActive:
                     // EventID and Sender are copied into locals before the mode change and the
                     // deferred call. The lambda then uses the values present when this result
                     // arrived, even if ManagerClass changes them before it runs.
@@ -132,7 +129,7 @@ namespace DriverManager
                         ManagerClass.EventAssigned(sndr, evID);
                     });
 					break;
-				case AssignmentResult.Queued:
+				case AssignmentResult.AssignedAsQueue:
                     // The same capture applies as in the Assigned case, for the same reason.
                     int evID1 = ManagerClass.EventID;
                     int sndr1 = ManagerClass.Sender;
@@ -143,7 +140,7 @@ namespace DriverManager
                         ManagerClass.EventAssigned(sndr1, evID1);
 					});
 					break;
-				case AssignmentResult.Failed:
+				case AssignmentResult.Error:
 					MessageBox.Show(Translator.Translation.TranslateText("failAssignEvent_errorOccured"), 
 						Translator.Translation.TranslateText("Error"), 
 						MessageBoxButtons.OK, 
@@ -208,7 +205,7 @@ namespace DriverManager
             MessageBoxButtons.OK,
             MessageBoxIcon.Information);
           break;
-        case SetObjectCoordinateResult.FailObjectCordsZero:
+        case SetObjectCoordinateResult.FailedZeros:
           MessageBox.Show(
             string.Format(Translator.Translation.TranslateWithNewLine(
             "setObjectCoords_zeroCoords",
@@ -218,7 +215,7 @@ namespace DriverManager
             MessageBoxButtons.OK,
           MessageBoxIcon.Error);
           break;
-        case SetObjectCoordinateResult.FailObjectCordsDatabaseError:
+        case SetObjectCoordinateResult.FailedError:
           MessageBox.Show(
             string.Format(Translator.Translation.TranslateWithNewLine(
             "setObjectCoords_dbError",
@@ -228,7 +225,7 @@ namespace DriverManager
             MessageBoxButtons.OK,
             MessageBoxIcon.Error);
           break;
-        case SetObjectCoordinateResult.FailObjectCordsInvalidObjectID:
+        case SetObjectCoordinateResult.FailedNoObject:
           MessageBox.Show(
             string.Format(Translator.Translation.TranslateWithNewLine(
             "setObjectCoords_NoObject",
@@ -238,7 +235,7 @@ namespace DriverManager
             MessageBoxButtons.OK,
             MessageBoxIcon.Error);
           break;
-        case SetObjectCoordinateResult.FailObjectCordsInvalidDriverID:
+        case SetObjectCoordinateResult.FailedNoDriver:
           MessageBox.Show(
             string.Format(Translator.Translation.TranslateWithNewLine(
             "setObjectCoords_NoDriver",
@@ -680,8 +677,8 @@ namespace DriverManager
 
     private void autoPanChk_CheckedChanged(object sender, EventArgs e){
       if (autoPanChk.Checked){
-        // Panning happens only in Free or Unknown mode, and only when a driver row is selected.
-        if (ManagerClass.CurrentManagerMode == ManagerMode.Free || ManagerClass.CurrentManagerMode == ManagerMode.Unknown){
+        // Panning happens only in Free or ZoomToDriver mode, and only when a driver row is selected.
+        if (ManagerClass.CurrentManagerMode == ManagerMode.Free || ManagerClass.CurrentManagerMode == ManagerMode.ZoomToDriver){
           if (driverListGrd.SelectedRows.Count == 0){ return; }
           int driverID = Convert.ToInt32(driverListGrd.SelectedRows[0].Cells["ID"].Value);
           ManagerClass.DoLog(string.Format("Centering selected driver {0}.", driverID));

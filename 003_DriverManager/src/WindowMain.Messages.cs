@@ -4,15 +4,10 @@ using System.Linq;
 using System.Windows.Forms;
 using LanveRix.External.SelviDex.Messages;
 using LanveRix;
-using LanveRix.External.SelviDex.MeldenixObjects;
 using Translator;
 using System.Threading;
-using MapLogic;
-using LanveRix.External.SelviDex.MeldenixObjects.DriverInformation;
 using System.Data.SqlClient;
 using External.SelviDex.Messages;
-using External.SelviDex.MeldenixObjects.DriverInformation;
-using External.SelviDex.MeldenixObjects.Miscellaneous;
 
 namespace DriverManager
 {
@@ -132,6 +127,19 @@ namespace DriverManager
                 {
                     LIndex++;
                 }
+            }
+        }
+
+        /// <summary>
+        /// Deletes every message item from the message panel and list.
+        /// </summary>
+        private void DeleteAllMessages()
+        {
+            // Disposing an item takes it out of FUserMessages, so a copy is walked.
+            foreach (UserMessageItem LItem in FUserMessages.ToList())
+            {
+                RemoveFromMessagePanel(LItem);
+                LItem.Dispose();
             }
         }
 
@@ -259,7 +267,7 @@ namespace DriverManager
                             ManagerClass.DoLog("Sending driver ownership Release request. [" + ActualDriverID + "]");
                             // Ownership is released only after the event has been fully finished,
                             // or when it has no other drivers.
-                            ManagerClass.Connection.Send(new OwnershipRequest(ActualDriverID, false, Operation.Release, OwneshipType.ByEvent, 0));
+                            ManagerClass.Connection.Send(new OwnershipRequest(ActualDriverID, false, Operation.EventUnassignment, OwneshipType.Release, 0));
                         }
                     }
                     finally
@@ -374,7 +382,7 @@ namespace DriverManager
                                         Thread.Sleep(100);
 
                                         // generate a note
-                                        ManagerClass.Connection.Send(new GenerateEventNote(GenerateEventNote.NoteType.Unassigned, ManagerClass.UserID, ActualDriverID, ActualMeldenixID));
+                                        ManagerClass.Connection.Send(new GenerateEventNote(GenerateEventNote.NoteType.FinishEventEarly, ManagerClass.UserID, ActualDriverID, ActualMeldenixID));
 
                                         // hide confirm dialog
                                         FUnassignForm.HideSilent();
@@ -417,7 +425,7 @@ namespace DriverManager
                                             ManagerClass.DoLog("Sending driver ownership Release request.");
                                             // Unlike FinishConfirmed, the release is sent whether
                                             // or not other drivers remain on the event.
-                                            ManagerClass.Connection.Send(new OwnershipRequest(ActualDriverID, false, Operation.Release, OwneshipType.ByEvent, 0));
+                                            ManagerClass.Connection.Send(new OwnershipRequest(ActualDriverID, false, Operation.EventUnassignment, OwneshipType.Release, 0));
 
                                             // Other drivers remain, so the event itself is not
                                             // finished in the event system.
@@ -469,7 +477,7 @@ namespace DriverManager
             ManagerClass.DoLog(string.Format("Trying to take ownership over {0}", ADriverID));
             // Ownership is taken by driver rather than by event, in contrast to the release sent
             // after a finish.
-            ManagerClass.Connection.Send(new OwnershipRequest(ADriverID, false, Operation.Take, OwneshipType.ByDriver, 0));
+            ManagerClass.Connection.Send(new OwnershipRequest(ADriverID, false, Operation.EventAssignment, OwneshipType.Acquire, 0));
         }
 
         #endregion

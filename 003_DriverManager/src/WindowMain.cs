@@ -5,15 +5,11 @@ using External.SelviDex.Messages;
 using LanveRix.External.SelviDex.Messages;
 using System.Threading;
 using System.Windows.Forms;
-using GMap.NET.WindowsForms.Markers;
 using System.Data;
 using System.Drawing;
-using ManagerClass;
 using System.Data.SqlClient;
-using Translator.Dialogs;
 using System.Linq;
 using DriverManager.Properties;
-using ManagerClass.Settings.Utilities;
 using Microsoft.SqlServer.Server;
 using System.Timers;
 
@@ -23,8 +19,8 @@ namespace DriverManager {
         #region Handlers
 
         public void HandleOwnership(OwnershipRequest AMessage) {
-            ManagerClass.ManagerClass.DoLog(String.Format("Ownership message received for driver '{0}'. Allowed? - {1}.", AMessage.DriverID, AMessage.OwnershipAllowed));
-            ManagerClass.ManagerClass.InvokeThis(this, this, () => {
+            ManagerClass.DoLog(String.Format("Ownership message received for driver '{0}'. Allowed? - {1}.", AMessage.DriverID, AMessage.OwnershipAllowed));
+            ManagerClass.InvokeThis(this, this, () => {
                 // A refused request drops the driver from the owned set and clears its pending
                 // message windows, so this operator no longer acts on it.
                 if (!AMessage.OwnershipAllowed) {
@@ -38,8 +34,8 @@ namespace DriverManager {
                     if (AMessage.RequestType == OwneshipType.Release)
                         return;
 
-                    if (AMessage.PendingOperation == Operation.Unassign ||
-                        AMessage.PendingOperation == Operation.ForceUnassign) {
+                    if (AMessage.PendingOperation == Operation.EventUnassignment ||
+                        AMessage.PendingOperation == Operation.EventCancellation) {
                         MessageBox.Show(Translator.Translation.Translate("failAssignEvent_driverIsTaken"), 
                             Translator.Translation.Translate("Error"), 
                             MessageBoxButtons.OK, 
@@ -52,9 +48,9 @@ namespace DriverManager {
                     if (!FOwnedDrivers.Contains(AMessage.DriverID))
                         FOwnedDrivers.Add(AMessage.DriverID);
 
-                    if (AMessage.PendingOperation == Operation.Unassign) {
+                    if (AMessage.PendingOperation == Operation.EventUnassignment) {
                         DisplayUnassignMessage();
-                    } else if (AMessage.PendingOperation == Operation.ForceUnassign) {
+                    } else if (AMessage.PendingOperation == Operation.EventCancellation) {
                         CancelEvent();
                     }
                 }
@@ -68,23 +64,23 @@ namespace DriverManager {
 
             // The saved location is kept only in free mode, since the other modes move the map to
             // an event. The current view is always written to settings.
-            if (ManagerClass.ManagerClass.CurrentManagerMode == ManagerMode.Free)
+            if (ManagerClass.CurrentManagerMode == ManagerMode.Free)
                 MainMap.SaveLocation();
 
             double lat, lng, zoom;
             MainMap.GetCurrentLocation(out lat, out lng, out zoom);
-            ManagerClass.ManagerClass.DoLog(String.Format("[MAP] Current map positions {0}:{1} and zoom level is {2}", lat, lng, zoom));
-            ManagerClass.ManagerClass.Settings.Settings.MapLatitude = lat;
-            ManagerClass.ManagerClass.Settings.Settings.MapLongitude = lng;
-            ManagerClass.ManagerClass.Settings.Settings.MapZoom = zoom;
-            ManagerClass.ManagerClass.Settings.SaveSettings();
+            ManagerClass.DoLog(String.Format("[MAP] Current map positions {0}:{1} and zoom level is {2}", lat, lng, zoom));
+            ManagerClass.Settings.Settings.MapLatitude = lat;
+            ManagerClass.Settings.Settings.MapLongitude = lng;
+            ManagerClass.Settings.Settings.MapZoom = zoom;
+            ManagerClass.Settings.SaveSettings();
         }
 
         /// <summary>
         /// A cancelled state clears all message windows for that driver on the UI thread.
         /// </summary>
         public void HandleCancelStateRequest(CancelStateRequest AMessage) {
-            ManagerClass.ManagerClass.InvokeThis(this, this, () => {
+            ManagerClass.InvokeThis(this, this, () => {
                 DeleteAllMessagesFrom(AMessage.DriverID);
             });
         }
@@ -92,33 +88,33 @@ namespace DriverManager {
         public void ActiveDriverListVisualRefresh() {
             // The grid is repainted on its own thread because this can be called from network
             // handlers.
-            ManagerClass.ManagerClass.InvokeThis(this, driverListGrd, () => {
+            ManagerClass.InvokeThis(this, driverListGrd, () => {
                 driverListGrd.Refresh();
             });
         }
 
         public void SetMapLocation(double ALatitude, double ALongitude, double AZoom) {
             if (MainMap == null) {
-                ManagerClass.ManagerClass.DoLog(String.Format("[MAP] Cannot set map location. The object is not initialized."));
+                ManagerClass.DoLog(String.Format("[MAP] Cannot set map location. The object is not initialized."));
                 return;
             }
 
             // Latitude and longitude both 0 are treated as "no location", and zoom 0 as "no zoom";
             // the map is left as it is in both cases.
             if (ALatitude == 0d && ALongitude == 0d) {
-                ManagerClass.ManagerClass.DoLog(String.Format("[MAP] Cannot set map locaton. Latitude and longitude are pointing to 0.0"));
+                ManagerClass.DoLog(String.Format("[MAP] Cannot set map locaton. Latitude and longitude are pointing to 0.0"));
                 return;
             }
 
             if (AZoom == 0d) {
-                ManagerClass.ManagerClass.DoLog(String.Format("[MAP] Cannot set map location. Zoom level is 0"));
+                ManagerClass.DoLog(String.Format("[MAP] Cannot set map location. Zoom level is 0"));
                 return;
             }
 
-            ManagerClass.ManagerClass.DoLog(String.Format("[MAP] Setting map location to {0}:{1} and zoom level {2}.", ALatitude, ALongitude, AZoom));
+            ManagerClass.DoLog(String.Format("[MAP] Setting map location to {0}:{1} and zoom level {2}.", ALatitude, ALongitude, AZoom));
             // The map is changed on the UI thread, since this method can be called from message
             // handlers.
-            ManagerClass.ManagerClass.InvokeThis(this, this, () => {
+            ManagerClass.InvokeThis(this, this, () => {
                 MainMap.ApplyLocationAndSave(ALatitude, ALongitude, AZoom);
             });
         }
@@ -137,7 +133,7 @@ namespace DriverManager {
                 SQLStatus = true;
             } catch (Exception e) {
                 SQLStatus = false;
-                ManagerClass.ManagerClass.DoLog("Error occured while trying to connect to SQL server. " + e.Message);
+                ManagerClass.DoLog("Error occured while trying to connect to SQL server. " + e.Message);
                 throw;
             }
         }
@@ -154,12 +150,14 @@ namespace DriverManager {
         }
 
         private void StatusTimer_Elapsed(object sender, ElapsedEventArgs e) {
-            ManagerClass.ManagerClass.InvokeThis(this, this, () => {
+            ManagerClass.InvokeThis(this, this, () => {
                 // Tags act as a small state machine: a label's bool Tag says whether the link
                 // works, and the image's int Tag holds 2 for good or toggles 0 and 1 while it is
                 // down, so each tick swaps between the two "lost" images and makes the icon blink.
                 // Both Tags must already hold a bool and an int before the first tick, or these
-                // casts throw.
+                // casts throw. The database label follows SQLStatus, the state the last database
+                // access left.
+                sqlStatusLab.Tag = SQLStatus;
                 bool serverWorking = (bool)serverStatusLab.Tag;
                 bool sqlWorking = (bool)sqlStatusLab.Tag;
 
@@ -225,9 +223,9 @@ namespace DriverManager {
         private void RefreshActiveDriverTable_() {
             var cleared = 0;
 
-            ManagerClass.ManagerClass.DoLog("Setting drivers free if they no longer have a valid event.");
+            ManagerClass.DoLog("Setting drivers free if they no longer have a valid event.");
             try {
-                using (var Connection = new SqlConnection(ManagerClass.ManagerClass.GConnectionString)) {
+                using (var Connection = new SqlConnection(ManagerClass.GConnectionString)) {
                     using (var command = new SqlCommand("update ND\r\n"
                       + "  set ND.EventID = NULL,\r\n"
                       + "        ND.State = 1\r\n"
@@ -236,16 +234,17 @@ namespace DriverManager {
                       + "  left join davp.dbo.events DE on DE.id = NE.MeldenixEventId\r\n"
                       + "  where DE.id IS NULL and ND.EventID IS NOT NULL", Connection)) {
                         SQLConnect(Connection);
-                        ManagerClass.ManagerClass.DoLog(String.Format("{0} drivers freed.", cleared));
+                        cleared = command.ExecuteNonQuery();
+                        ManagerClass.DoLog(String.Format("{0} drivers freed.", cleared));
                     }
                 }
             } catch (Exception e) {
-                ManagerClass.ManagerClass.DoLog(String.Format("Error while trying to set drivers free. {0}.", e.Message));
+                ManagerClass.DoLog(String.Format("Error while trying to set drivers free. {0}.", e.Message));
             }
 
-            ManagerClass.ManagerClass.DoLog(String.Format("Refreshing active driver list. SQL [{0}].", SQLStatus));
+            ManagerClass.DoLog(String.Format("Refreshing active driver list. SQL [{0}].", SQLStatus));
             try {
-                using (SqlDataAdapter adapter = new SqlDataAdapter(ManagerClass.ManagerClass.GQuery_LoadActiveDriverList, ManagerClass.ManagerClass.GConnectionString)) {
+                using (SqlDataAdapter adapter = new SqlDataAdapter(ManagerClass.GQuery_LoadActiveDriverList, ManagerClass.GConnectionString)) {
                     FActiveDrivers = new DataTable();
                     try {
                         adapter.Fill(FActiveDrivers);
@@ -259,19 +258,19 @@ namespace DriverManager {
                     // visited. Drivers unknown to the manager class are dropped before binding and
                     // drawing.
                     for (int i = FActiveDrivers.Rows.Count - 1; i > -1; i--) {
-                        if (!ManagerClass.ManagerClass.HasDriver(Convert.ToInt32(FActiveDrivers.Rows[i]["id"]))) {
+                        if (!ManagerClass.HasDriver(Convert.ToInt32(FActiveDrivers.Rows[i]["id"]))) {
                             FActiveDrivers.Rows.RemoveAt(i);
                         }
                     }
 
                     ActiveDriversBds.DataSource = FActiveDrivers;
 
-                    if (ManagerClass.ManagerClass.EventRegionID > -1 && ManagerClass.ManagerClass.CurrentManagerMode == ManagerMode.DriverSelection) {
+                    if (ManagerClass.EventRegionID > -1 && ManagerClass.CurrentManagerMode == ManagerMode.DriverSelection) {
                         // Region lists are stored with a semicolon on each side, so wrapping the
                         // ID the same way matches whole IDs only. With EventRegionID 5, ";5;"
                         // gives priority 2 (the driver covers only this region), ";3;5;" gives 1,
                         // and ";15;" gives 0 because ";5;" is not a substring of it.
-                        string matchString = ';' + ManagerClass.ManagerClass.EventRegionID.ToString() + ';';
+                        string matchString = ';' + ManagerClass.EventRegionID.ToString() + ';';
                         bool hasHigherPriority = false;
                         foreach (DataRow row in FActiveDrivers.Rows) {
                             if (row["DriverRegionID"] != null) {
@@ -295,16 +294,16 @@ namespace DriverManager {
                         } else {
                             ActiveDriversBds.Sort = "StatePriority DESC, DriverName";
                         }
-                    } else if (ManagerClass.ManagerClass.CurrentManagerMode == ManagerMode.DriverSelection) {
+                    } else if (ManagerClass.CurrentManagerMode == ManagerMode.DriverSelection) {
                         ActiveDriversBds.Sort = "StatePriority DESC, DriverName";
                     } else {
                         ActiveDriversBds.Sort = "DriverName";
                     }
 
-                    MainMap.DrawDriverMarkers(FActiveDrivers, ManagerClass.ManagerClass.Settings.Settings.InactiveTime);
+                    MainMap.DrawDriverMarkers(FActiveDrivers, ManagerClass.Settings.Settings.InactiveTime);
                 }
             } catch (Exception e) {
-                ManagerClass.ManagerClass.DoLog("Error occured while trying to refresh active drivers: " + e.Message);
+                ManagerClass.DoLog("Error occured while trying to refresh active drivers: " + e.Message);
             }
 
             driverListGrd.Columns["DriverName"].DisplayIndex = 0;
@@ -320,14 +319,14 @@ namespace DriverManager {
                 // This is a sort of hack. In order to properly update the Drivers' values, I send another
                 // DriverList changed request, so each instance of this app has updated driver list.
                 Thread.Sleep(1000);
-                ManagerClass.ManagerClass.Connection.Send(new DriverListChanged());
+                ManagerClass.Connection.Send(new DriverListChanged());
             }
         }
 
         private void RefreshAssignedEventsTable_() {
-            ManagerClass.ManagerClass.DoLog(String.Format("Refreshing assigned event list. SQL [{0}].", SQLStatus));
+            ManagerClass.DoLog(String.Format("Refreshing assigned event list. SQL [{0}].", SQLStatus));
             try {
-                using (SqlDataAdapter adapter = new SqlDataAdapter(ManagerClass.ManagerClass.Query_LoadAssignedEvents, ManagerClass.ManagerClass.GConnectionString)) {
+                using (SqlDataAdapter adapter = new SqlDataAdapter(ManagerClass.Query_LoadAssignedEvents, ManagerClass.GConnectionString)) {
                     FAssignedEvents = new DataTable();
                     try {
                         adapter.Fill(FAssignedEvents);
@@ -344,7 +343,7 @@ namespace DriverManager {
                     }
                 }
             } catch (Exception e) {
-                ManagerClass.ManagerClass.DoLog("Error occured while trying to refresh Assigned events: " + e.Message);
+                ManagerClass.DoLog("Error occured while trying to refresh Assigned events: " + e.Message);
             }
 
             // Column order is set after binding, for the same reason as the driver grid.
@@ -358,13 +357,13 @@ namespace DriverManager {
 
             // Zooming to an object and driver makes no sense with no assigned events left, so the
             // window falls back to free mode.
-            if (ManagerClass.ManagerClass.CurrentManagerMode == ManagerMode.ZoomToObjectAndDriver &&
+            if (ManagerClass.CurrentManagerMode == ManagerMode.ZoomToObjectAndDriver &&
                 FAssignedEvents.Rows.Count == 0)
                 SetManagerMode(ManagerMode.Free);
         }
 
         private void LoadPendingEvents() {
-            ManagerClass.ManagerClass.DoLog(String.Format("Refreshing pending event list. SQL [{0}].", SQLStatus));
+            ManagerClass.DoLog(String.Format("Refreshing pending event list. SQL [{0}].", SQLStatus));
             try {
                 // With no selected driver, or an ID that is blank or not a number, the pending
                 // list is emptied rather than keeping another driver's events.
@@ -387,9 +386,9 @@ namespace DriverManager {
 
                 // The driver ID is parsed as an integer first, so only digits are put into the
                 // query text in place of the placeholder.
-                string Query_LoadPendingEvents = ManagerClass.ManagerClass.Query_LoadPendingEvents.Replace("<driverId>", driverIdValue.ToString());
+                string Query_LoadPendingEvents = ManagerClass.Query_LoadPendingEvents.Replace("<driverId>", driverIdValue.ToString());
 
-                using (SqlDataAdapter adapter = new SqlDataAdapter(Query_LoadPendingEvents, ManagerClass.ManagerClass.GConnectionString)) {
+                using (SqlDataAdapter adapter = new SqlDataAdapter(Query_LoadPendingEvents, ManagerClass.GConnectionString)) {
                     FPendingEvents = new DataTable();
                     try {
                         adapter.Fill(FPendingEvents);
@@ -401,7 +400,7 @@ namespace DriverManager {
                     FPendingEventsBinder.DataSource = FPendingEvents;
                 }
             } catch (Exception e) {
-                ManagerClass.ManagerClass.DoLog("Error occured while trying to refresh pending events: " + e.Message);
+                ManagerClass.DoLog("Error occured while trying to refresh pending events: " + e.Message);
             }
 
             // Display order is set again after every reload, since binding a new table can reorder
@@ -414,15 +413,15 @@ namespace DriverManager {
         }
 
         private bool CanAssignEvent(int ADriverID) {
-            var connectionString = ManagerClass.ManagerClass.GConnectionString;
-            var meldenixEventId = ManagerClass.ManagerClass.EventID;
+            var connectionString = ManagerClass.GConnectionString;
+            var meldenixEventId = ManagerClass.EventID;
 
             // Event and driver IDs below 1 mean no valid selection, and nothing is queried.
             if (meldenixEventId < 1 || ADriverID < 1)
                 return false;
                             
             try {
-                using (SqlConnection connection = new SqlConnection(ManagerClass.ManagerClass.GConnectionString)) {
+                using (SqlConnection connection = new SqlConnection(ManagerClass.GConnectionString)) {
                     SQLConnect(connection);
                     try {
 
@@ -432,7 +431,7 @@ namespace DriverManager {
                                 // Two checks run on one connection: the event must still exist,
                                 // and this driver must not already hold it. Each failure shows its
                                 // own message.
-                                command.CommandText = ManagerClass.ManagerClass.Query_CheckIfMeldenixEventExists;
+                                command.CommandText = ManagerClass.Query_CheckIfMeldenixEventExists;
                                 command.Parameters.AddWithValue("EventId", meldenixEventId);
                                 var exists = command.ExecuteScalar();
                                 if (exists == null || Convert.IsDBNull(exists)) {
@@ -444,7 +443,7 @@ namespace DriverManager {
                                 }
 
                                 command.Parameters.Clear();
-                                command.CommandText = ManagerClass.ManagerClass.Query_GetIdOfAssignedDriverEvent;
+                                command.CommandText = ManagerClass.Query_GetIdOfAssignedDriverEvent;
                                 command.Parameters.AddWithValue("NavigatorDriver", ADriverID);
                                 command.Parameters.AddWithValue("NavigatorEvent", meldenixEventId);
                                 
@@ -465,7 +464,7 @@ namespace DriverManager {
                     }
                 }
             } catch (Exception e) {
-                ManagerClass.ManagerClass.DoLog("Error occured while trying to assign event: " + e.Message);
+                ManagerClass.DoLog("Error occured while trying to assign event: " + e.Message);
                 return false;
             }
 
@@ -473,12 +472,12 @@ namespace DriverManager {
         }
 
         private bool AssignDriverForCurrentEvent(int ADriverID) {
-            if (ManagerClass.ManagerClass.EventID < 1 ||
+            if (ManagerClass.EventID < 1 ||
                 ADriverID < 1) {
                 return false;
             }
 
-            ManagerClass.ManagerClass.Connection.Send(new AssignEvent(ADriverID, ManagerClass.ManagerClass.EventID));
+            ManagerClass.Connection.Send(new AssignEvent(ADriverID, ManagerClass.EventID));
             
             return true;
         }
@@ -489,66 +488,66 @@ namespace DriverManager {
 
         private void driverListGrd_CellDoubleClick(object sender, DataGridViewCellEventArgs e) {
             // Double-click has two meanings: in driver selection with an open event it assigns the
-            // event to the clicked driver, in free or custom mode it centres the map on the
+            // event to the clicked driver, in free or driver zoom mode it centres the map on the
             // selected driver.
-            if (ManagerClass.ManagerClass.CurrentManagerMode == ManagerMode.DriverSelection && ManagerClass.ManagerClass.EventID > 0) {
-                ManagerClass.ManagerClass.DoLog("Trying to assign an event.");
+            if (ManagerClass.CurrentManagerMode == ManagerMode.DriverSelection && ManagerClass.EventID > 0) {
+                ManagerClass.DoLog("Trying to assign an event.");
                 int driverId = Convert.ToInt32(driverListGrd.Rows[e.RowIndex].Cells["ID"].Value);
                 string driverName = driverListGrd.Rows[e.RowIndex].Cells["DriverName"].Value.ToString();
 
-                ManagerClass.ManagerClass.DoLog(String.Format("Trying to assign event to driver '{0}' with ID of '{1}'.", driverName, driverId));
+                ManagerClass.DoLog(String.Format("Trying to assign event to driver '{0}' with ID of '{1}'.", driverName, driverId));
 
                 if (CanAssignEvent(driverId)) {
-                    var assignEvent = new AssignEvent(driverId, ManagerClass.ManagerClass.EventID);
+                    var assignEvent = new AssignEvent(driverId, ManagerClass.EventID);
 
-                    ManagerClass.ManagerClass.Connection.Send(assignEvent);
-                    ManagerClass.ManagerClass.DoLog("Server notified about event assignment.");
+                    ManagerClass.Connection.Send(assignEvent);
+                    ManagerClass.DoLog("Server notified about event assignment.");
                 } else {
-                    ManagerClass.ManagerClass.DoLog("Failed to assign event.");
+                    ManagerClass.DoLog("Failed to assign event.");
                     // Re-entering driver selection after a failed check keeps the operator in the
                     // selection screen so another driver can be picked.
                     SetManagerMode(ManagerMode.DriverSelection);
                 }
-            } else if (ManagerClass.ManagerClass.CurrentManagerMode == ManagerMode.Free ||
-                ManagerClass.ManagerClass.CurrentManagerMode == ManagerMode.Custom) {
+            } else if (ManagerClass.CurrentManagerMode == ManagerMode.Free ||
+                ManagerClass.CurrentManagerMode == ManagerMode.ZoomToDriver) {
                 if (driverListGrd.SelectedRows.Count == 0)
                     return;
 
                 int id = Convert.ToInt32(driverListGrd.SelectedRows[0].Cells["ID"].Value);
 
-                ManagerClass.ManagerClass.DoLog(String.Format("Centering selected driver {0}.", id));
+                ManagerClass.DoLog(String.Format("Centering selected driver {0}.", id));
                 MainMap.PanToDriver(id);
             }
         }
 
         private void WindowMain_Shown(object sender, EventArgs e) {
-            ManagerClass.ManagerClass.DoLog(String.Format("Window opened by user {0}. Current event ID is {1}. Current region ID is {2}.", ManagerClass.ManagerClass.UserID, ManagerClass.ManagerClass.EventID, ManagerClass.ManagerClass.EventRegionID));
+            ManagerClass.DoLog(String.Format("Window opened by user {0}. Current event ID is {1}. Current region ID is {2}.", ManagerClass.UserID, ManagerClass.EventID, ManagerClass.EventRegionID));
         }
         private void WindowMain_FormClosing(object sender, FormClosingEventArgs e) {
             // Closing is cancelled and the window only hidden, so the same form instance can be
             // shown again later.
             e.Cancel = true;
 
-            ManagerClass.ManagerClass.DoLog("Hiding Driver manager window.");
+            ManagerClass.DoLog("Hiding Driver manager window.");
             Hide();
 
             // An event that was open while the window closes is reported as cancelled; -1 means no
             // event is open.
-            if (ManagerClass.ManagerClass.EventID != -1) {
-                ManagerClass.ManagerClass.DoLog("Calling event cancelled event.");
-                ManagerClass.ManagerClass.DoLog(String.Format("Sender pointer is : {0}", ManagerClass.ManagerClass.Sender));
-                ManagerClass.ManagerClass.InvokeThis(this, this, () => ManagerClass.ManagerClass.EventCancelled(ManagerClass.ManagerClass.Sender, ManagerClass.ManagerClass.EventID));
+            if (ManagerClass.EventID != -1) {
+                ManagerClass.DoLog("Calling event cancelled event.");
+                ManagerClass.DoLog(String.Format("Sender pointer is : {0}", ManagerClass.Sender));
+                ManagerClass.InvokeThis(this, this, () => ManagerClass.EventCancelled(ManagerClass.Sender, ManagerClass.EventID));
             }
 
-            if (ManagerClass.ManagerClass.Connection != null && ManagerClass.ManagerClass.Connection.Connected)
-                ManagerClass.ManagerClass.Connection.Dispose();
+            if (ManagerClass.Connection != null && ManagerClass.Connection.Connected)
+                ManagerClass.Connection.Dispose();
 
             // Map position and settings are saved and the status timer is stopped before message
             // windows are cleared and the connection stopped.
             Stop();
             DeleteAllMessages();
 
-            ManagerClass.ManagerClass.Connection.Stop();
+            ManagerClass.Connection.Stop();
         }
 
         #endregion
@@ -566,50 +565,50 @@ namespace DriverManager {
             // messages, is not blocked while the operator decides. Database lookups happen on this
             // thread, and only the ownership and finish steps are marshalled to the UI thread.
             Thread thr = new Thread(() => {
-                ManagerClass.ManagerClass.DoLog("Requesting operator to confirm event finish.");
+                ManagerClass.DoLog("Requesting operator to confirm event finish.");
                 DialogResult result = MessageBox.Show(Translator.Translation.Translate("allowFinishEvent"), Translator.Translation.Translate("Allow?"), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 if (result == DialogResult.Yes) {
-                    ManagerClass.ManagerClass.DoLog("Finish confirmed");
+                    ManagerClass.DoLog("Finish confirmed");
 
                     var Connection = new SqlConnection();
                     try {
-                        Connection.ConnectionString = ManagerClass.ManagerClass.GConnectionString;
+                        Connection.ConnectionString = ManagerClass.GConnectionString;
                         SQLConnect(Connection);
                         try {
-                            SqlCommand query = new SqlCommand(ManagerClass.ManagerClass.Query_GetMeldenixEventIdByDriverEvent);
+                            SqlCommand query = new SqlCommand(ManagerClass.Query_GetMeldenixEventIdByDriverEvent);
                             query.Parameters.AddWithValue("NavigatorDriver", AMessage.DriverID);
                             query.Connection = Connection;
                             object EventId = query.ExecuteScalar();
                             // Without an event linked to this driver there is nothing to finish,
                             // so the dialog result has no effect.
                             if (EventId == null || Convert.IsDBNull(EventId)) {
-                                ManagerClass.ManagerClass.DoLog("Unable to complete event finish because EventID is null");
+                                ManagerClass.DoLog("Unable to complete event finish because EventID is null");
                                 return;
                             }
 
-                            ManagerClass.ManagerClass.DoLog(String.Format("Sender pointer is : {0}", ManagerClass.ManagerClass.Sender));
+                            ManagerClass.DoLog(String.Format("Sender pointer is : {0}", ManagerClass.Sender));
                             // The driver is released first. The event itself is finished only when
                             // no other driver is still assigned to it, so an event shared by
                             // several drivers stays open until the last one is done.
-                            ManagerClass.ManagerClass.InvokeThis(this, this, () => {
+                            ManagerClass.InvokeThis(this, this, () => {
                                 if (FOwnedDrivers.Contains(AMessage.DriverID))
                                     FOwnedDrivers.Remove(AMessage.DriverID);
 
-                                ManagerClass.ManagerClass.DoLog("Sending driver ownership Release request.");
-                                ManagerClass.ManagerClass.Connection.Send(new OwnershipRequest(AMessage.DriverID, false, Operation.Unassign, OwneshipType.Release, AMessage.StateID));
+                                ManagerClass.DoLog("Sending driver ownership Release request.");
+                                ManagerClass.Connection.Send(new OwnershipRequest(AMessage.DriverID, false, Operation.EventUnassignment, OwneshipType.Release, AMessage.StateID));
 
-                                query.CommandText = ManagerClass.ManagerClass.Query_GetDriverCountForMeldenixEvent;
+                                query.CommandText = ManagerClass.Query_GetDriverCountForMeldenixEvent;
                                 query.Parameters.Clear();
                                 query.Parameters.AddWithValue("driver", AMessage.DriverID);
                                 query.Parameters.AddWithValue("meldenixEvent", EventId);
                                 object DriversLeft = query.ExecuteScalar();
                                 if (DriversLeft != null && !Convert.IsDBNull(DriversLeft) && Convert.ToInt32(DriversLeft) > 0) {
-                                    ManagerClass.ManagerClass.DoLog(String.Format("There are {0} drivers currently assigned to this event so it will not be finished yet.", Convert.ToInt32(DriversLeft)));
+                                    ManagerClass.DoLog(String.Format("There are {0} drivers currently assigned to this event so it will not be finished yet.", Convert.ToInt32(DriversLeft)));
                                     return;
                                 }
 
-                                if (ManagerClass.ManagerClass.EventFinished != null)
-                                    ManagerClass.ManagerClass.EventFinished(ManagerClass.ManagerClass.Sender, Convert.ToInt32(EventId));
+                                if (ManagerClass.EventFinished != null)
+                                    ManagerClass.EventFinished(ManagerClass.Sender, Convert.ToInt32(EventId));
                             });
                         } finally {
                             Connection.Close();
@@ -617,8 +616,8 @@ namespace DriverManager {
                     } catch {
                     }
                 } else {
-                    ManagerClass.ManagerClass.DoLog("Finishing was rejected.");
-                    ManagerClass.ManagerClass.Connection.Send(new RPCDriverStateChanged(AMessage.DriverID, (int)ExtendedState.Error, AMessage.DriverName));
+                    ManagerClass.DoLog("Finishing was rejected.");
+                    ManagerClass.Connection.Send(new RPCDriverStateChanged(AMessage.DriverID, (int)ExtendedState.Error, AMessage.DriverName));
                 }
             });
             thr.Start();
@@ -628,68 +627,68 @@ namespace DriverManager {
 
         private void WindowMain_KeyDown(object sender, KeyEventArgs e) {
             if (e.KeyCode == Keys.Escape) {
-                ManagerClass.ManagerClass.DoLog("[MAIN] ESC button pressed.");
+                ManagerClass.DoLog("[MAIN] ESC button pressed.");
 
                 // The event ID is captured before the mode changes, so the cancel notice reports
                 // the event that was open when Escape was pressed.
-                int CurrentEvent = ManagerClass.ManagerClass.EventID;
-                if (ManagerClass.ManagerClass.CurrentManagerMode == ManagerMode.DriverSelection) {
-                    ManagerClass.ManagerClass.DoLog("[MAIN] Cancelling from driver selection mode.");
+                int CurrentEvent = ManagerClass.EventID;
+                if (ManagerClass.CurrentManagerMode == ManagerMode.DriverSelection) {
+                    ManagerClass.DoLog("[MAIN] Cancelling from driver selection mode.");
                     SetManagerMode(ManagerMode.Free);
                     MainMap.RestoreLocation();
-                    ManagerClass.ManagerClass.DoLog(String.Format("Sender pointer is : {0}", ManagerClass.ManagerClass.Sender));
-                    ManagerClass.ManagerClass.InvokeThis(this, this, () => ManagerClass.ManagerClass.EventCancelled(ManagerClass.ManagerClass.Sender, CurrentEvent));
-                } else if (ManagerClass.ManagerClass.CurrentManagerMode == ManagerMode.ZoomToObjectAndDriver) {
-                    ManagerClass.ManagerClass.DoLog("[MAIN] Cancelling from object and driver zoom mode.");
+                    ManagerClass.DoLog(String.Format("Sender pointer is : {0}", ManagerClass.Sender));
+                    ManagerClass.InvokeThis(this, this, () => ManagerClass.EventCancelled(ManagerClass.Sender, CurrentEvent));
+                } else if (ManagerClass.CurrentManagerMode == ManagerMode.ZoomToObjectAndDriver) {
+                    ManagerClass.DoLog("[MAIN] Cancelling from object and driver zoom mode.");
                     SetManagerMode(ManagerMode.Free);
                     MainMap.RestoreLocation();
                 }
             }
         }
         private void settingsToolStripMenuItem_Click(object sender, EventArgs e) {
-            ManagerClass.ManagerClass.DoLog("Opening settings window.");
+            ManagerClass.DoLog("Opening settings window.");
 
             using (SettingsFrm SettingForm = new SettingsFrm()) {
                 Translator.Translation.TranslateControls(SettingForm);
-                ManagerConfig ConfigClone = (ManagerConfig)ManagerClass.ManagerClass.Settings.Settings.Copy();
+                ManagerConfig ConfigClone = (ManagerConfig)ManagerClass.Settings.Settings.Copy();
 
                 SettingForm.SetDataSource(ConfigClone);
                 if (SettingForm.ShowDialog() == DialogResult.OK) {
                     // All change flags are computed before the clone replaces the live settings;
                     // after that assignment every comparison would report no change.
-                    bool inactiveModified = ManagerClass.ManagerClass.Settings.Settings.InactiveTime != ConfigClone.InactiveTime;
-                    bool historyModified = ManagerClass.ManagerClass.Settings.Settings.HistoryTime != ConfigClone.HistoryTime;
-                    bool serverModified = !ManagerClass.ManagerClass.Settings.Settings.ServerIP.Equals(ConfigClone.ServerIP) || ManagerClass.ManagerClass.Settings.Settings.ServerPort != ConfigClone.ServerPort;
-                    bool databaseModified = !ManagerClass.ManagerClass.Settings.Settings.SQLServer.Equals(ConfigClone.SQLServer) || !ManagerClass.ManagerClass.Settings.Settings.SQLPassword.Equals(ConfigClone.SQLPassword) || !ManagerClass.ManagerClass.Settings.Settings.SQLUserName.Equals(ConfigClone.SQLUserName);
-                    bool languageModified = !ManagerClass.ManagerClass.Settings.Settings.Language.Equals(ConfigClone.Language);
-                    bool tooltipModified = ManagerClass.ManagerClass.Settings.Settings.ShowDriverTooltip != ConfigClone.ShowDriverTooltip || ManagerClass.ManagerClass.Settings.Settings.ShowObjectTooltip != ConfigClone.ShowObjectTooltip || !ManagerClass.ManagerClass.IsEqual(ManagerClass.ManagerClass.Settings.Settings.DriverTooltipElements, ConfigClone.DriverTooltipElements) || !ManagerClass.ManagerClass.IsEqual(ManagerClass.ManagerClass.Settings.Settings.ObjectTooltipElements, ConfigClone.ObjectTooltipElements);
+                    bool inactiveModified = ManagerClass.Settings.Settings.InactiveTime != ConfigClone.InactiveTime;
+                    bool historyModified = ManagerClass.Settings.Settings.HistoryTime != ConfigClone.HistoryTime;
+                    bool serverModified = !ManagerClass.Settings.Settings.ServerIP.Equals(ConfigClone.ServerIP) || ManagerClass.Settings.Settings.ServerPort != ConfigClone.ServerPort;
+                    bool databaseModified = !ManagerClass.Settings.Settings.SQLServer.Equals(ConfigClone.SQLServer) || !ManagerClass.Settings.Settings.SQLPassword.Equals(ConfigClone.SQLPassword) || !ManagerClass.Settings.Settings.SQLUserName.Equals(ConfigClone.SQLUserName);
+                    bool languageModified = !ManagerClass.Settings.Settings.Language.Equals(ConfigClone.Language);
+                    bool tooltipModified = ManagerClass.Settings.Settings.ShowDriverTooltip != ConfigClone.ShowDriverTooltip || ManagerClass.Settings.Settings.ShowObjectTooltip != ConfigClone.ShowObjectTooltip || !ManagerClass.IsEqual(ManagerClass.Settings.Settings.DriverTooltipElements, ConfigClone.DriverTooltipElements) || !ManagerClass.IsEqual(ManagerClass.Settings.Settings.ObjectTooltipElements, ConfigClone.ObjectTooltipElements);
                     bool modifyVisibleTablesRequired = false;
                     bool modifyAssignedEventsRequired = false;
                     bool modifyVisibleMapRequired = false;
-                    bool providerModified = ManagerClass.ManagerClass.Settings.Settings.MapProviderIndex != ConfigClone.MapProviderIndex;
+                    bool providerModified = ManagerClass.Settings.Settings.MapProviderIndex != ConfigClone.MapProviderIndex;
 
                     // A second copy is stored so later edits to the clone used by this dialog
                     // cannot reach the live settings.
-                    ManagerClass.ManagerClass.Settings.Settings = (ManagerConfig)ConfigClone.Copy();
-                    ManagerClass.ManagerClass.Settings.SaveSettings();
+                    ManagerClass.Settings.Settings = (ManagerConfig)ConfigClone.Copy();
+                    ManagerClass.Settings.SaveSettings();
 
                     // The connection string is rebuilt before any refresh below, so the tables
                     // reload from the new database.
                     if (databaseModified)
-                        ManagerClass.ManagerClass.BuildConnectionString();
+                        ManagerClass.BuildConnectionString();
 
                     // The server link is fully stopped and disconnected before connecting to the
                     // new address and port.
                     if (serverModified) {
-                        ManagerClass.ManagerClass.Connection.Stop();
-                        ManagerClass.ManagerClass.Connection.Disconnect();
-                        ManagerClass.ManagerClass.Connection.Connect(ConfigClone.ServerIP, ConfigClone.ServerPort);
+                        ManagerClass.Connection.Stop();
+                        ManagerClass.Connection.Disconnect();
+                        ManagerClass.Connection.Connect(ConfigClone.ServerIP, ConfigClone.ServerPort);
                     }
 
                     if (languageModified) {
                         Translator.Translation.LoadTranslationFor(ConfigClone.Language);
                         Translator.Translation.TranslateControls(this);
-                        ManagerClass.ManagerClass.InvokeThis(this, this, () => {
+                        ManagerClass.InvokeThis(this, this, () => {
                             driverListGrd.Refresh();
                         });
                     }
@@ -733,16 +732,16 @@ namespace DriverManager {
 
                     // Reapplying the current mode redraws the view from the newly loaded data.
                     if (databaseModified && SQLStatus)
-                        SetManagerMode(ManagerClass.ManagerClass.CurrentManagerMode);
+                        SetManagerMode(ManagerClass.CurrentManagerMode);
 
-                    ManagerClass.ManagerClass.DoLog("New settings saved.");
+                    ManagerClass.DoLog("New settings saved.");
                 } else
-                    ManagerClass.ManagerClass.DoLog("Cancelled out from settings form.");
+                    ManagerClass.DoLog("Cancelled out from settings form.");
             }
         }
 
         private void closeToolStripMenuItem_Click(object sender, EventArgs e) {
-            ManagerClass.ManagerClass.DoLog("Closing manager using Close menu.");
+            ManagerClass.DoLog("Closing manager using Close menu.");
             // The close handler is called directly with a non-cancelled argument, running the same
             // hide and cleanup path as the window's close button.
             WindowMain_FormClosing(null, new FormClosingEventArgs(CloseReason.None, false));
@@ -771,7 +770,7 @@ namespace DriverManager {
                 item.BorderStyle = BorderStyle.FixedSingle;
                 FUserMessages.Add(item);
 
-                ManagerClass.ManagerClass.DoLog("Message item added to the internal list.");
+                ManagerClass.DoLog("Message item added to the internal list.");
             } else item.Message = AMessage;
 
             // Update the object to show the last time the message has been recorded in the server.
@@ -795,46 +794,46 @@ namespace DriverManager {
         }
 
         private void driverToolStripMenuItem_Click(object sender, EventArgs e) {
-            ManagerClass.ManagerClass.DoLog("Opening driver list managment window.");
+            ManagerClass.DoLog("Opening driver list managment window.");
             using (manageDriversFrm driverMngrfrm = new manageDriversFrm()) {
                 Translator.Translation.TranslateControls(driverMngrfrm);
                 driverMngrfrm.LoadList();
 
                 if (driverMngrfrm.ShowDialog() == DialogResult.OK) {
-                    ManagerClass.ManagerClass.DoLog("Driver list managment window closed.");
+                    ManagerClass.DoLog("Driver list managment window closed.");
                 } else {
-                    ManagerClass.ManagerClass.DoLog("Driver list managment window cancelled out.");
+                    ManagerClass.DoLog("Driver list managment window cancelled out.");
                 }
 
                 // Other running instances are told about changes only when the dialog reports
                 // them, whichever way it was closed.
                 if (driverMngrfrm.Changed)
-                    ManagerClass.ManagerClass.Connection.Send(new DriverListChanged());
+                    ManagerClass.Connection.Send(new DriverListChanged());
             }
         }
 
         private void manageStatesMni_Click(object sender, EventArgs e) {
-            ManagerClass.ManagerClass.DoLog("Opening state managment window.");
+            ManagerClass.DoLog("Opening state managment window.");
             using (ManageStatesFrm stateMngrFrm = new ManageStatesFrm()) {
                 stateMngrFrm.Name = "manageStatesFrm";
                 Translator.Translation.TranslateControls(stateMngrFrm);
                 stateMngrFrm.LoadStates();
 
                 if (stateMngrFrm.ShowDialog() == DialogResult.OK) {
-                    ManagerClass.ManagerClass.DoLog("State list managment window closed.");
+                    ManagerClass.DoLog("State list managment window closed.");
                 } else {
-                    ManagerClass.ManagerClass.DoLog("State list managment window cancelled out.");
+                    ManagerClass.DoLog("State list managment window cancelled out.");
                 }
 
                 // The same rule applies to states: a change notice goes out only when something
                 // changed.
                 if (stateMngrFrm.Changed)
-                    ManagerClass.ManagerClass.Connection.Send(new StateListChanged());
+                    ManagerClass.Connection.Send(new StateListChanged());
             }
         }
 
         private void aboutMnu_Click(object sender, EventArgs e) {
-            ManagerClass.ManagerClass.DoLog("Opening about window.");
+            ManagerClass.DoLog("Opening about window.");
         }
     }
 }

@@ -20,7 +20,7 @@ class Program
 
     static void Main(string[] args)
     {
-        UInt16 port = args.Length > 0 ? UInt16.Parse(args[0]) : (UInt16)5050;
+        UInt16 port = args.Length > 0 ? UInt16.Parse(args[0]) : (UInt16)30006;
         RPCManager.Reflect(typeof(ManagerPing).Assembly);
         Socket listener = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
         listener.Bind(new IPEndPoint(IPAddress.Loopback, port));
