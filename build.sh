@@ -5,6 +5,8 @@ cd "$(dirname "$0")"
 # The WinForms tests need a display: without one, run again under Xvfb.
 if [ -z "$DISPLAY" ] && command -v xvfb-run >/dev/null; then exec xvfb-run -a "$PWD/$(basename "$0")" "$@"; fi
 export MONO_IOMAP=all
+# Mono has no user32: stubs/user32 stands in for it (X11), copied beside ClientMap.dll by the build.
+gcc -shared -fPIC -o stubs/user32/libuser32.so stubs/user32/user32.c -lX11
 dotnet build DriverDispatch.slnx -c Release -nologo -v q -clp:ErrorsOnly
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 set +e

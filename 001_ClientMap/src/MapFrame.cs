@@ -6,7 +6,6 @@ using System.Net;
 using System.Collections.Generic;
 using GMap.NET;
 using GMap.NET.WindowsForms;
-using GMap.NET.WindowsForms.Markers;
 using GMap.NET.WindowsForms.ToolTips;
 using Translator;
 using Components;
@@ -84,7 +83,7 @@ namespace ClientMap
       DriverHandler.MarkerOverlay = DriversOverlay;
       DriverHandler.DriverUpdated += new Action(DriverHandler_DriverUpdated);
 
-      ObjectHandler.FMapControl = FMap;
+      ObjectHandler.MapControl = FMap;
       ObjectHandler.ObjectList = objectListLst;
       ObjectHandler.MarkerOverlay = ObjectsOverlay;
       ObjectHandler.TrackOverlay = TrackOverlay;

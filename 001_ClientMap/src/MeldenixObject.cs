@@ -12,6 +12,15 @@ namespace ClientMap
 
     internal class MeldenixObject
     {
+        /// <summary>
+        /// The record's status field values that mark an object.
+        /// </summary>
+        public enum ObjectStatus
+        {
+            SELECTED = 1,
+            ALARM = 2
+        }
+
         public long ID { get; set; }
 
         public string Name { get; set; }

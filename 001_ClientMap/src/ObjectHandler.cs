@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using GMap.NET.WindowsForms;
 using GMap.NET;
-using GMap.NET.WindowsForms.Markers;
 using ClientMap.Properties;
 using ClientMap;
 using Translator;

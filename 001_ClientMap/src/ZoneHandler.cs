@@ -49,8 +49,9 @@ namespace ClientMap
         /// <param name="AData">
         /// The data we acquired from the server.
         /// It will contain all the zones, separated by a "|".
-        /// Each zone will be comma separated.
-        /// Example : zone1,p1.x;p1.y,p2.x;p2.y|zone2,p1.x;p1.y,p2.x;p2.y,p3.x;p3.y
+        /// Each zone is semicolon separated: the points' latitude and longitude, then the polygon ID
+        /// and the percent-encoded name.
+        /// Example : p1.lat;p1.lng;p2.lat;p2.lng;p3.lat;p3.lng;7;zone1|p1.lat;p1.lng;p2.lat;p2.lng;p3.lat;p3.lng;8;zone2
         /// </param>
         public static void ParseZones(string AData)
         {
@@ -72,7 +73,7 @@ namespace ClientMap
                     // We cannot create a zone if we don't know where the points are
                     continue;
                 }
-                string[] data = zone.Split(',');
+                string[] data = zone.Split(';');
                 // Only zones with a name and at least one point field are added. Shorter entries
                 // are dropped without a log message.
                 if (data.Length >= 2)
@@ -320,6 +321,7 @@ namespace ClientMap
             PolygonMarkers = null;
 
             PolygonOverlay.Polygons.Clear();
+            MapControl.Overlays.Remove(PolygonOverlay);
             PolygonOverlay = null;
 
             if (ACancel)
