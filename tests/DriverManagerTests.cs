@@ -23,6 +23,9 @@ namespace Tests
             ManagerClass.Settings = new SettingsManager();
             Assert.True(ManagerClass.Settings.LoadSettings());
             ManagerClass.BuildConnectionString();
+            // The window follows the server link; this one never connects.
+            ManagerClass.Connection = new ManagerConnection();
+            ManagerClass.Connection.Stop();
         }
 
         private static object Get(object AObject, string AName)

@@ -669,6 +669,7 @@ namespace DriverManager
                                     DriverMarker dm = new DriverMarker(new PointLatLng(latitude, longitude), IconByPriority(vStatePriority), DriverIDValue, DriverName);
                                     dm.TooltipTextFormat = Translator.Translation.TranslateText("driverMarkerFormat");
                                     dm.TooltipCompactTextFormat = Translator.Translation.TranslateText("driverMarkerFormat_compact");
+                                    dm.Refresh();
                                     FDriverMarkers.Markers.Add(dm);
                                 }
                             }
@@ -705,6 +706,7 @@ namespace DriverManager
                 DriverMarker dm = new DriverMarker(new PointLatLng(ALatitude, ALongitude), IconByPriority(AStatePriority), ADriverID, ADriverName, ASpeed);
                 dm.TooltipTextFormat = Translator.Translation.TranslateText("driverMarkerFormat");
                 dm.TooltipCompactTextFormat = Translator.Translation.TranslateText("driverMarkerFormat_compact");
+                dm.Refresh();
                 FDriverMarkers.Markers.Add(dm);
             }
             else
@@ -1216,9 +1218,9 @@ namespace DriverManager
             }
 
             // Keyed by distance in kilometres. While fewer than ADriverCount drivers are held,
-            // each one is added. After that, a driver replaces the first held entry, in dictionary
-            // enumeration order, whose distance is larger than its own. For example, with
-            // ADriverCount 2 holding 3 km and 8 km, a driver at 5 km replaces the 8 km entry.
+            // each one is added. After that, a driver replaces the farthest held entry when that
+            // is farther than it. For example, with ADriverCount 2 holding 6 km and 8 km, a
+            // driver at 5 km replaces the 8 km entry, not the 6 km one.
             Dictionary<Double, GMapMarkerImage> _dc = new Dictionary<Double, GMapMarkerImage>();
 
             Position pos2 = new Position() { Latitude = _objectMarker.Position.Lat, Longitude = _objectMarker.Position.Lng };
@@ -1233,7 +1235,7 @@ namespace DriverManager
                 }
                 else
                 {
-                    KeyValuePair<Double, GMapMarkerImage> kvp = _dc.Where(m => m.Key > distance).FirstOrDefault();
+                    KeyValuePair<Double, GMapMarkerImage> kvp = _dc.Where(m => m.Key > distance).OrderByDescending(m => m.Key).FirstOrDefault();
                     if (kvp.Value != null)
                     {
                         _dc.Remove(kvp.Key);
@@ -1660,6 +1662,11 @@ namespace DriverManager
                         // The new marker becomes the merge target for the following rows, whether
                         // it was shown or hidden.
                         _currentOb = om;
+                    }
+                    // The last marker gets its image from all its sub-parts too.
+                    if (_currentOb != null)
+                    {
+                        _currentOb.UpdateImage();
                     }
                     ManagerClass.DoLog(String.Format("[OB_MARKERS] Bad ID: {0}; Bad coords: {1}; Total subs: {2}; Total main: {3}", badId, badCo, sub, FBaseObjectMarkers.Markers.Count));
 

@@ -225,7 +225,7 @@ namespace DriverManager
 
                 HandleTooltipMode();
 
-                string tooltip = FTooltipCompact ? FTooltipCompactTextFormat : FTooltipTextFormat;
+                string tooltip = FUseCompactTooltipFormat ? FTooltipCompactTextFormat : FTooltipTextFormat;
 
                 // Driver Name 
                 HandleTooltipElement(

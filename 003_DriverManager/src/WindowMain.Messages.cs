@@ -237,7 +237,7 @@ namespace DriverManager
                             // ones.
                             LCommand.CommandText = ManagerClass.Query_GetDriverCountForMeldenixEvent;
                             LCommand.Parameters.Clear();
-                            LCommand.Parameters.AddWithValue("driver", AItem.DriverID);
+                            LCommand.Parameters.AddWithValue("driver", ActualDriverID);
                             LCommand.Parameters.AddWithValue("meldenixEvent", LEventId);
 
                             object LResult = LCommand.ExecuteScalar();

@@ -554,6 +554,45 @@ namespace DriverManager {
 
         #region Dispatchers
 
+        /// <summary>
+        /// Routes each message from the server to its handler on the UI thread. GPS positions move
+        /// only the drivers the table lists.
+        /// </summary>
+        private void DispatchMessage(LanveRix.RPC.RPCMessage AMessage) {
+            ManagerClass.InvokeThis(this, this, () => {
+                if (AMessage is OwnershipRequest)
+                    HandleOwnership((OwnershipRequest)AMessage);
+                else if (AMessage is CancelStateRequest)
+                    HandleCancelStateRequest((CancelStateRequest)AMessage);
+                else if (AMessage is Feature_MaxDrivers) {
+                    HandleDriverCount((Feature_MaxDrivers)AMessage);
+                    RefreshActiveDriverTable();
+                } else if (AMessage is AssignEvent)
+                    HandleAssignEvent((AssignEvent)AMessage);
+                else if (AMessage is SetObjectCoordinatesResponse)
+                    HandleObjectCoorinatesResponse((SetObjectCoordinatesResponse)AMessage);
+                else if (AMessage is RPCDriverStateChanged)
+                    ConfirmFinishState((RPCDriverStateChanged)AMessage);
+                else if (AMessage is StateRequest)
+                    DisplayMessage((StateRequest)AMessage, MessageType.StateChange);
+                else if (AMessage is StateTimeout)
+                    DisplayMessage((StateTimeout)AMessage, MessageType.Timeout);
+                else if (AMessage is RPCConfirmFinish)
+                    DisplayMessage((RPCConfirmFinish)AMessage, MessageType.FinishEvent);
+                else if (AMessage is DriverGPSChanged) {
+                    DriverGPSChanged LGPS = (DriverGPSChanged)AMessage;
+                    DataRow LDriver = FActiveDrivers.Rows.Cast<DataRow>().FirstOrDefault(r => Convert.ToInt32(r["ID"]) == LGPS.DriverID);
+                    if (LDriver == null || LGPS.NewLocation == null)
+                        return;
+                    MainMap.UpdateDriverMarker(LGPS.DriverID, Convert.ToInt32(LDriver["StatePriority"]), LGPS.NewLocation.Latitude, LGPS.NewLocation.Longitude, LGPS.DriverName, LGPS.NewLocation.Speed);
+                    MainMap.UpdateDriverHistory(LGPS.DriverID, LGPS.NewLocation.TimeStamp, LGPS.NewLocation.Latitude, LGPS.NewLocation.Longitude, MainMap.MaxHistoryTime);
+                } else if (AMessage is DriverListChanged || AMessage is StateListChanged)
+                    RefreshActiveDriverTable();
+                else if (AMessage is ZoneListChanged && ManagerClass.CurrentManagerMode == ManagerMode.DrawZone)
+                    SetManagerMode(ManagerMode.DrawZone);
+            });
+        }
+
         public void ConfirmFinishState(RPCDriverStateChanged AMessage) {
             // Only Finish states need operator confirmation; any other state change is ignored
             // here.

@@ -335,8 +335,8 @@ namespace DriverManager
                                     }
                                 }
 
-                                // nextZoneId is advanced once per inserted zone below, so new
-                                // points use IDs counting up from this value.
+                                // nextZoneId is read again after each inserted zone below, so its
+                                // points are stored under its id.
                                 nextZoneId = Convert.ToInt32(ozoneid);
                             }
 
@@ -424,8 +424,8 @@ namespace DriverManager
 
                                     objCommand.ExecuteNonQuery();
 
-                                    // increase new id.
-                                    nextZoneId++;
+                                    // The new zone holds the top id, also when zones deleted above freed ids.
+                                    nextZoneId = Convert.ToInt32(new SqlCommand(ManagerClass.Query_GetCurrentZoneId, objConnection, objTransaction).ExecuteScalar());
                                 }
 
                                 // Get points of this zone, Any points that don't exist in pointsbefore are added.
