@@ -28,10 +28,12 @@ namespace DriverManager
             ManagerClass.BuildConnectionString();
 
             ManagerClass.Connection = new ManagerConnection();
-            ManagerClass.Connection.Connect(ManagerClass.Settings.Settings.ServerIP, ManagerClass.Settings.Settings.ServerPort);
 
             Application.EnableVisualStyles();
             WindowMain LWindow = new WindowMain();
+            // The server sends the allowed drivers as a manager connects: the link is made once the
+            // window listens and has its handle, so they reach it on its own thread.
+            LWindow.Load += (sender, e) => ManagerClass.Connection.Connect(ManagerClass.Settings.Settings.ServerIP, ManagerClass.Settings.Settings.ServerPort);
             // Closing only hides the window; the host would go on, the start ends here.
             LWindow.VisibleChanged += (sender, e) => { if (!LWindow.Visible) Application.ExitThread(); };
             Application.Run(LWindow);

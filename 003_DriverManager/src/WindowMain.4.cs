@@ -57,7 +57,7 @@ namespace DriverManager
             RefreshDriverHistory();
             SetManagerMode(ManagerClass.CurrentManagerMode);
 
-            // The link was made before the window, so the server status starts from its state.
+            // The server status starts from the link's state and follows it.
             serverStatusLab.Tag = ManagerClass.Connection.Connected;
             ManagerClass.Connection.OnConnectionStateChanged += (AConnected) => serverStatusLab.Tag = AConnected;
             ManagerClass.Connection.OnMessageReceived += DispatchMessage;

@@ -586,9 +586,11 @@ namespace DriverManager {
                         return;
                     MainMap.UpdateDriverMarker(LGPS.DriverID, Convert.ToInt32(LDriver["StatePriority"]), LGPS.NewLocation.Latitude, LGPS.NewLocation.Longitude, LGPS.DriverName, LGPS.NewLocation.Speed);
                     MainMap.UpdateDriverHistory(LGPS.DriverID, LGPS.NewLocation.TimeStamp, LGPS.NewLocation.Latitude, LGPS.NewLocation.Longitude, MainMap.MaxHistoryTime);
-                } else if (AMessage is DriverListChanged || AMessage is StateListChanged)
+                } else if (AMessage is DriverListChanged || AMessage is StateListChanged) {
+                    // The assigned events show the drivers' names and states too.
                     RefreshActiveDriverTable();
-                else if (AMessage is ZoneListChanged && ManagerClass.CurrentManagerMode == ManagerMode.DrawZone)
+                    RefreshAssignedEventsTable();
+                } else if (AMessage is ZoneListChanged && ManagerClass.CurrentManagerMode == ManagerMode.DrawZone)
                     SetManagerMode(ManagerMode.DrawZone);
             });
         }

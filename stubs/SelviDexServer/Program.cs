@@ -1,7 +1,9 @@
 // Stand-in for the dispatch server that commands the drivers' devices (not part of this code base).
-// A plain server for running the driver manager here: it accepts the managers on 127.0.0.1, answers
-// ownership and assignment requests, passes every other message on to the other managers, and lets a
-// user at its console play the drivers' devices by typing `MessageName arg1 arg2 ...`.
+// A plain server for running the driver manager here: it accepts the managers on 127.0.0.1, sends
+// each the allowed drivers (the last Feature_MaxDrivers) as it connects, answers ownership and
+// assignment requests, sends the list-changed notices to every manager, passes every other message
+// on to the other managers, and lets a user at its console play the drivers' devices by typing
+// `MessageName arg1 arg2 ...`. Start: SelviDexServer.exe [port [max id id ...]].
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -17,11 +19,15 @@ using LanveRix.RPC;
 class Program
 {
     static readonly List<Socket> FClients = new List<Socket>();
+    // The allowed drivers, sent to each manager as it connects.
+    static RPCMessage FMaxDrivers;
 
     static void Main(string[] args)
     {
         UInt16 port = args.Length > 0 ? UInt16.Parse(args[0]) : (UInt16)30006;
         RPCManager.Reflect(typeof(ManagerPing).Assembly);
+        if (args.Length > 1)
+            FMaxDrivers = Build("Feature_MaxDrivers " + string.Join(" ", args.Skip(1)));
         Socket listener = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
         listener.Bind(new IPEndPoint(IPAddress.Loopback, port));
         listener.Listen(10);
@@ -34,6 +40,7 @@ class Program
             {
                 if (line.Trim().Length == 0) continue;
                 RPCMessage message = Build(line);
+                if (message is Feature_MaxDrivers) FMaxDrivers = message;
                 SendToAll(message, null);
                 Console.WriteLine("Sent {0}", message.GetType().Name);
             }
@@ -50,6 +57,7 @@ class Program
         listener.BeginAccept(Accepted, listener);
         lock (FClients) FClients.Add(client);
         Console.WriteLine("Manager connected: {0}", client.RemoteEndPoint);
+        if (FMaxDrivers != null) SendTo(client, FMaxDrivers);
 
         RPCSocket reader = new RPCSocket();
         reader.GotMessage += Received;
@@ -75,6 +83,8 @@ class Program
         }
         else if (assign != null)
             SendTo(ASource, new AssignEvent(assign, AssignmentResult.AssignedAsActive));
+        else if (AMessage is DriverListChanged || AMessage is StateListChanged || AMessage is ZoneListChanged || AMessage is NoteListChanged)
+            SendToAll(AMessage, null);
         else
             SendToAll(AMessage, ASource);
     }
