@@ -377,10 +377,11 @@ namespace Tests
                 ((ZoneManager)Get(w, "FZoneManager")).OnZoneLoaded += (AName, AID, APoints) => LZones++;
                 foreach (RPCMessage LChange in new RPCMessage[] { new ZoneListChanged(), new DriverListChanged(), new StateListChanged() })
                 {
-                    object LTable = Get(w, "FActiveDrivers");
+                    object LTable = Get(w, "FActiveDrivers"), LEvents = Get(w, "FAssignedEvents");
                     Reply(LChange);
+                    // Driver and state changes reload the assigned events too: they show both.
                     if (!(LChange is ZoneListChanged))
-                        Until(() => Get(w, "FActiveDrivers") != LTable);
+                        Until(() => Get(w, "FActiveDrivers") != LTable && Get(w, "FAssignedEvents") != LEvents);
                 }
                 Assert.Equal(0, LZones);
                 Call(w, "SetManagerMode", ManagerMode.DrawZone);

@@ -1,7 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Data;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -39,6 +41,50 @@ namespace Tests
         private static void Call(object AObject, string AName, params object[] AArgs)
         {
             AObject.GetType().GetMethod(AName, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(AObject, AArgs);
+        }
+
+        /// <summary>
+        /// Runs AOpen, which shows a modal dialog of type T: each tick that finds the dialog with no
+        /// message box over it takes the next of ASteps. Message boxes are answered OK, their texts
+        /// kept in ABoxes.
+        /// </summary>
+        private static void Dialog<T>(Action AOpen, List<string> ABoxes, params Action<T>[] ASteps) where T : Form
+        {
+            Queue<Action<T>> LSteps = new Queue<Action<T>>(ASteps);
+            HashSet<Form> LAnswered = new HashSet<Form>();
+            using (Timer LTimer = new Timer() { Interval = 100 })
+            {
+                LTimer.Tick += (s, e) =>
+                {
+                    List<Form> LOpen = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList();
+                    Form LBox = LOpen.FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                    T LDialog = LOpen.OfType<T>().FirstOrDefault();
+                    if (LBox != null && LAnswered.Add(LBox))
+                    {
+                        ABoxes.Add((string)Get(LBox, "msgbox_text"));
+                        LBox.BeginInvoke(new Action(() => LBox.DialogResult = DialogResult.OK));
+                    }
+                    else if (LBox == null && LDialog != null && LSteps.Count > 0)
+                    {
+                        Action<T> LStep = LSteps.Dequeue();
+                        LDialog.BeginInvoke(new Action(() => LStep(LDialog)));
+                    }
+                };
+                LTimer.Start();
+                AOpen();
+            }
+            Assert.Empty(LSteps);
+        }
+
+        /// <summary>
+        /// Types AText into the named box of AForm and leaves it: its binding takes the text.
+        /// </summary>
+        private static void Enter(Form AForm, string AName, string AText)
+        {
+            Control LBox = (Control)Get(AForm, AName);
+            LBox.Text = AText;
+            foreach (Binding LBinding in LBox.DataBindings)
+                LBinding.WriteValue();
         }
 
         [Fact]
@@ -175,6 +221,89 @@ namespace Tests
                 LZones.LoadZoneList();
             }
             Assert.Equal(LPoints, LLoaded[LLoaded.Keys.Max()]);
+        }
+
+        [Fact]
+        public void DriverFormStoresANewDriverWithItsObjectNumberNormalisedAndRefusesATakenName()
+        {
+            StartUp();
+            string LName = "Driver " + DateTime.Now.Ticks;
+            List<string> LBoxes = new List<string>();
+            using (manageDriversFrm LForm = new manageDriversFrm())
+            {
+                LForm.LoadList();
+                // Save is clicked as its button does (the handler, then the button's OK); the first
+                // save, with Jonas's name, is refused and leaves the driver form open.
+                Dialog<EditDriverFrm>(() => Call(LForm, "addBtn_Click", null, null), LBoxes,
+                    f => { Enter(f, "nameEdt", "Jonas"); Enter(f, "objectNrEdt", " 1a - 3 - ff "); Call(f, "saveBtn_Click", null, null); },
+                    f => { Enter(f, "nameEdt", LName); Call(f, "saveBtn_Click", null, null); f.DialogResult = DialogResult.OK; });
+                Assert.True(LForm.Changed);
+            }
+            Assert.Single(LBoxes);
+
+            using (manageDriversFrm LForm = new manageDriversFrm())
+            {
+                LForm.LoadList();
+                List<Driver> LDrivers = ((DriverList)Get(LForm, "FDrivers")).ToList();
+                Assert.Equal("1A-3-FF-0", LDrivers.Single(d => d.Name == LName).ObjectNumber);
+                Assert.Single(LDrivers, d => d.Name == "Jonas");
+            }
+        }
+
+        [Fact]
+        public void StatesSaveStoresAnAddedAndAnEditedStateAndKeepsTheBaseStates()
+        {
+            StartUp();
+            string LStamp = DateTime.Now.Ticks.ToString();
+            using (ManageStatesFrm LForm = new ManageStatesFrm())
+            {
+                LForm.LoadStates();
+                LForm.Show();
+                BindingList<DriverState> LStates = (BindingList<DriverState>)Get(LForm, "FStatesAfter");
+                DataGridView LGrid = (DataGridView)Get(LForm, "statesGrd");
+                LGrid.CurrentCell = LGrid.Rows[0].Cells["StateNameCol"];
+                Call(LForm, "deleteBtn_Click", null, null);
+                LStates[1].Text = "Edited " + LStamp;
+                Call(LForm, "addBtn_Click", null, null);
+                LStates[LStates.Count - 1].Name = "Added " + LStamp;
+                LStates[LStates.Count - 1].Time = "00:01:30";
+                Call(LForm, "saveBtn_Click", null, null);
+                Assert.True(LForm.Changed);
+            }
+
+            using (ManageStatesFrm LForm = new ManageStatesFrm())
+            {
+                LForm.LoadStates();
+                List<DriverState> LStates = ((BindingList<DriverState>)Get(LForm, "FStatesAfter")).ToList();
+                Assert.Equal(1, LStates[0].ID);
+                Assert.Equal("Edited " + LStamp, LStates[1].Text);
+                Assert.Equal(new[] { "Added " + LStamp, "00:01:30" }, new[] { LStates.Last().Name, LStates.Last().Time });
+            }
+        }
+
+        [Fact]
+        public void SettingsSaveWritesAChangedValueToTheFileAndTheMap()
+        {
+            StartUp();
+            string LFile = Path.Combine(Path.GetDirectoryName(typeof(SettingsManager).Assembly.Location), "DriverManager.xml");
+            string LSaved = File.ReadAllText(LFile);
+            ushort LHistory = (ushort)(ManagerClass.Settings.Settings.HistoryTime + 60);
+            WindowMain LWindow = new WindowMain();
+            try
+            {
+                Dialog<SettingsFrm>(() => Call(LWindow, "settingsToolStripMenuItem_Click", null, null), new List<string>(),
+                    f => { ((NumericUpDown)Get(f, "historyTimeEdt")).Value = LHistory; Call(f, "saveBtn_Click", null, null); });
+                Assert.Equal(LHistory, ((MapControl)Get(LWindow, "MainMap")).MaxHistoryTime);
+                SettingsManager LRead = new SettingsManager();
+                Assert.True(LRead.LoadSettings());
+                Assert.Equal(LHistory, LRead.Settings.HistoryTime);
+            }
+            finally
+            {
+                LWindow.Stop();
+                LWindow.Dispose();
+                File.WriteAllText(LFile, LSaved);
+            }
         }
     }
 }
