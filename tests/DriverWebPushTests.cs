@@ -96,6 +96,17 @@ namespace Tests
             Assert.StartsWith("Įvyko klaida siunčiant duomenis į http serverį.", LastLogEntry());
         }
 
+        [Fact]
+        public void EventLogThatCannotBeUsedEndsInFalse()
+        {
+            // The log's folder lies under a plain file, so the event source can be neither found nor made.
+            string file = Path.GetTempFileName();
+            Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:" + Path.Combine(file, "eventlog"));
+
+            Assert.False(PushSender.DoPush(7, 3, 5));
+            File.Delete(file);
+        }
+
         static int FreePort()
         {
             var socket = new TcpListener(IPAddress.Loopback, 0);

@@ -37,16 +37,21 @@ namespace Tests
             max.AddDriver(9);
             client.Send(new StateRequest(3, "idle", "text", "Driver A", 7, 4));
             client.Send(max);
+            client.Send(new OwnershipRequest(7, true, Operation.EventCancellation, OwneshipType.Release, 6));
 
-            RPCMessage first, second;
+            RPCMessage first, second, third;
             Assert.True(arrived.TryTake(out first, 5000));
             Assert.True(arrived.TryTake(out second, 5000));
+            Assert.True(arrived.TryTake(out third, 5000));
             StateRequest request = Assert.IsType<StateRequest>(first);
             Assert.Equal(new object[] { 3, "idle", "text", "Driver A", 7, 4 },
                 new object[] { request.StateID, request.StateName, request.StateText, request.DriverName, request.DriverID, request.NewStateID });
             Feature_MaxDrivers drivers = Assert.IsType<Feature_MaxDrivers>(second);
             Assert.Equal(2, drivers.Max);
             Assert.Equal(new[] { 7, 9 }, drivers.Drivers);
+            OwnershipRequest ownership = Assert.IsType<OwnershipRequest>(third);
+            Assert.Equal(new object[] { 7, true, Operation.EventCancellation, OwneshipType.Release, 6 },
+                new object[] { ownership.DriverID, ownership.OwnershipAllowed, ownership.PendingOperation, ownership.RequestType, ownership.DriverStateId });
 
             ManualResetEvent lost = new ManualResetEvent(false);
             receiver.LostClient += s => lost.Set();
@@ -58,7 +63,7 @@ namespace Tests
         [Fact]
         public void EntityKeepsItsOptionalPartsOnARoundTrip()
         {
-            Entity sent = new Entity(5, "OBJ-5", "", "Shop", null, "Vilnius", new Location(54.68, 25.28) { TimeStamp = new DateTime(2026, 1, 2, 3, 4, 5) }, "back door");
+            Entity sent = new Entity(5, "OBJ-5", "", "Shop", null, "Vilnius", new Location(54.68, 25.28) { TimeStamp = new DateTime(2026, 1, 2, 3, 4, 5), Altitude = 112 }, "back door");
             sent.Times[CrewActivity.Moving] = TimeSpan.FromMinutes(3);
             MemoryStream stream = new MemoryStream();
             sent.WriteData(new RPCWriter(stream));
@@ -71,6 +76,7 @@ namespace Tests
             Assert.Equal(TimeSpan.FromMinutes(3), got.Times[CrewActivity.Moving]);
             Assert.Equal(sent.Location.TimeStamp, got.Location.TimeStamp);
             Assert.Equal(sent.Location.ToString(), got.Location.ToString());
+            Assert.Equal(112f, got.Location.Altitude);
             Assert.Equal(stream.Length, stream.Position);
         }
     }

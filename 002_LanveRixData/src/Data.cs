@@ -262,6 +262,7 @@ namespace LanveRix.Data
             w.Write(Longitude);
             w.Write(Heading);
             w.Write(Speed);
+            w.Write(Altitude);
             w.Write((byte)Quality);
         }
 
@@ -272,6 +273,7 @@ namespace LanveRix.Data
             Longitude = r.ReadDouble();
             Heading = r.ReadSingle();
             Speed = r.ReadSingle();
+            Altitude = r.ReadSingle();
             Quality = (SignalQuality)r.ReadByte();
         }
 

@@ -22,12 +22,18 @@ namespace DriverWebPush
         /// </summary>
         public static bool DoPush(int AEventID, int AUserID, int AObjectID)
         {
-            // Checking or creating an event source needs rights that a normal user may lack, and
-            // this sits outside any try, so an exception here escapes DoPush and Push instead of
-            // returning false.
-            if (!EventLog.SourceExists(EventLogSource))
+            // Checking or creating an event source needs rights that a normal user may lack; without
+            // them there is no log to write to, so the push ends in false.
+            try
             {
-                EventLog.CreateEventSource(EventLogSource, "Application");
+                if (!EventLog.SourceExists(EventLogSource))
+                {
+                    EventLog.CreateEventSource(EventLogSource, "Application");
+                }
+            }
+            catch (Exception)
+            {
+                return false;
             }
 
             EventLog.WriteEntry(EventLogSource, "Siunčiama užklausa...", EventLogEntryType.Information);
@@ -65,6 +71,7 @@ namespace DriverWebPush
                 object serverObject   = dbConnection.GetValue("Host"    , string.Empty, RegistryValueOptions.None);
                 object userObject     = dbConnection.GetValue("UserName", string.Empty, RegistryValueOptions.None);
                 object paswordObject  = dbConnection.GetValue("Password", string.Empty, RegistryValueOptions.None);
+                dbConnection.Close();
 
                 dbServer  = serverObject.ToString();
                 dbUser    = userObject.ToString();

@@ -287,6 +287,10 @@ namespace Components
                 {
                     components.Dispose();
                 }
+                if (FTooltip != null)
+                {
+                    FTooltip.Dispose();
+                }
             }
             base.Dispose(disposing);
         }

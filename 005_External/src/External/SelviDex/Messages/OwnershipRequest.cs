@@ -62,7 +62,7 @@ namespace External.SelviDex.Messages
             // OwneshipType is int-based but is sent as a byte, so its values must stay within 0 to
             // 255.
             RequestType = (OwneshipType)r.ReadByte();
-            DriverStateId = 0;  // not used in this version
+            DriverStateId = r.ReadInt32();
         }
 
         public override void WriteData(RPCWriter w)
