@@ -179,6 +179,8 @@ namespace Tests
             {
                 DataGridView LDrivers = (DataGridView)Get(w, "driverListGrd");
                 int LRow = LDrivers.Rows.Cast<DataGridViewRow>().First(r => r.Cells["DriverName"].Value.Equals("Ona")).Index;
+                // The header's double-click assigns nothing.
+                Call(w, "driverListGrd_CellDoubleClick", null, new DataGridViewCellEventArgs(0, -1));
                 Call(w, "driverListGrd_CellDoubleClick", null, new DataGridViewCellEventArgs(0, LRow));
                 AssignEvent LSent = Next<AssignEvent>();
                 Assert.Equal(new[] { 3, 104 }, new[] { LSent.DriverId, LSent.MeldenixEventId });

@@ -86,6 +86,25 @@ namespace Tests
                 List<GMapMarker> LShown = Overlay(AWindow, "FCustomZoomMarkers").Markers.ToList();
                 Assert.Equal(3, ((ObjectMarker)LShown[0]).ID);
                 Assert.Equal(new[] { 1, 2, 4 }, LShown.OfType<DriverMarker>().Select(m => m.ID).OrderBy(i => i));
+
+                // Ona parks where Rasa stands: both are as close, and both are shown.
+                PointLatLng LRasa = LShown.OfType<DriverMarker>().Single(m => m.ID == 4).Position;
+                AMap.UpdateDriverMarker(3, 3, LRasa.Lat, LRasa.Lng, "Ona", 0f);
+                Call(AWindow, "SetManagerMode", ManagerMode.DriverSelection);
+                Assert.Equal(new[] { 2, 3, 4 }, Overlay(AWindow, "FCustomZoomMarkers").Markers.OfType<DriverMarker>().Select(m => m.ID).OrderBy(i => i));
+            });
+        }
+
+        [Fact]
+        public void DisposingTheMapEndsItsRefresher()
+        {
+            InWindow(-1, false, (AWindow, AMap) =>
+            {
+                AMap.Dispose();
+                Thread LRefresher = (Thread)Get(AMap, "FRefresher");
+                for (int i = 0; i < 200 && !LRefresher.Join(10); i++)
+                    Application.DoEvents();
+                Assert.False(LRefresher.IsAlive);
             });
         }
 
@@ -98,6 +117,17 @@ namespace Tests
                 Assert.Equal(" Jonas", LJonas.ToolTipText);
                 Call(AMap, "FMap_OnMarkerClick", LJonas, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
                 Assert.Equal(" Jonas" + Environment.NewLine + " Speed: -- km/h", LJonas.ToolTipText);
+                // Leaving makes it compact again, hovering full.
+                Call(AMap, "FMap_OnMarkerLeave", LJonas);
+                Assert.Equal(" Jonas", LJonas.ToolTipText);
+                Call(AMap, "FMap_OnMarkerEnter", LJonas);
+                Assert.Equal(" Jonas" + Environment.NewLine + " Speed: -- km/h", LJonas.ToolTipText);
+                // Without the name the compact tooltip is empty, and not shown.
+                Call(AMap, "FMap_OnMarkerLeave", LJonas);
+                ManagerClass.Settings.Settings.DriverTooltipElements.ShowName = false;
+                LJonas.Refresh();
+                Assert.Equal(MarkerTooltipMode.Never, LJonas.ToolTipMode);
+                ManagerClass.Settings.Settings.DriverTooltipElements.ShowName = true;
 
                 // The track read from the database gets the reported point.
                 Func<int> LTrack = () => Overlay(AWindow, "FDriverHistory").Routes.Where(r => r.Name == "1").Sum(r => r.Points.Count);

@@ -184,6 +184,20 @@ namespace Tests
                 Assert.Equal("Added " + LStamp, LTexts[LCount - 1]);
                 Assert.DoesNotContain(LRemoved, LTexts);
             }
+
+            // Notes that could not be loaded are not deleted by a save.
+            using (ManageNotesFrm LForm = new ManageNotesFrm())
+            {
+                ManagerClass.GConnectionString = ManagerClass.GConnectionString.Replace("Password=davp", "Password=wrong");
+                LForm.LoadNotes();
+                ManagerClass.BuildConnectionString();
+                Call(LForm, "saveBtn_Click", null, null);
+            }
+            using (ManageNotesFrm LForm = new ManageNotesFrm())
+            {
+                LForm.LoadNotes();
+                Assert.Equal(LCount, ((IList)Get(LForm, "FFinishNotesAfter")).Count);
+            }
         }
 
         private static DataGridView ZoneGrid(Form AForm)
@@ -251,6 +265,28 @@ namespace Tests
         }
 
         [Fact]
+        public void DriverFormThatCouldNotReadItsListsKeepsTheDriversRegionsAndZones()
+        {
+            StartUp();
+            Driver LDriver = new Driver(1, "Jonas", "", "North; ", "", false, false, true) { Zones = new List<int> { 1 }, Regions = new List<int> { 2 } };
+            ManagerClass.GConnectionString = "Data Source=127.0.0.1,1;Initial Catalog=davp;User ID=davp;Password=davp";
+            try
+            {
+                using (EditDriverFrm LForm = new EditDriverFrm())
+                {
+                    LForm.Prepare(LDriver);
+                    Call(LForm, "saveBtn_Click", null, null);
+                }
+            }
+            finally
+            {
+                ManagerClass.BuildConnectionString();
+                ManagerClass.SQLServerState = true;
+            }
+            Assert.Equal(new object[] { "North; ", 1, 2 }, new object[] { LDriver.Region, LDriver.Zones.Single(), LDriver.Regions.Single() });
+        }
+
+        [Fact]
         public void StatesSaveStoresAnAddedAndAnEditedStateAndKeepsTheBaseStates()
         {
             StartUp();
@@ -297,6 +333,9 @@ namespace Tests
                 SettingsManager LRead = new SettingsManager();
                 Assert.True(LRead.LoadSettings());
                 Assert.Equal(LHistory, LRead.Settings.HistoryTime);
+                // The password is kept, but not as plain text.
+                Assert.Equal("davp", LRead.Settings.SQLPassword);
+                Assert.DoesNotContain("Password>davp<", File.ReadAllText(LFile));
             }
             finally
             {

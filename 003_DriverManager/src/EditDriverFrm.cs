@@ -17,6 +17,9 @@ namespace DriverManager
         private Driver FDriverBefore;
         private BindingList<DriverRegion> FRegionList;
         private BindingSource FRegionSource;
+        // Set when a list could not be read: saving then keeps the driver's regions or zones.
+        private bool FRegionListFailed;
+        private bool FZoneListFailed;
 
         public EditDriverFrm()
         {
@@ -77,7 +80,7 @@ namespace DriverManager
         {
             FRegionList.Clear();
 
-            // Any failure, including a failed Open, is swallowed by the outer catch and leaves the
+            // Any failure, including a failed Open, is logged by the outer catch and leaves the
             // list empty or partly filled. SQLServerState records whether the connection opened.
             SqlConnection con = new SqlConnection(ManagerClass.GConnectionString);
             try
@@ -118,8 +121,10 @@ namespace DriverManager
                     con.Close();
                 }
             }
-            catch
+            catch (Exception e)
             {
+                ManagerClass.DoLog("Error while loading the region list. " + e.Message);
+                FRegionListFailed = true;
             }
         }
 
@@ -164,8 +169,10 @@ namespace DriverManager
                     con.Close();
                 }
             }
-            catch
+            catch (Exception e)
             {
+                ManagerClass.DoLog("Error while loading the zone list. " + e.Message);
+                FZoneListFailed = true;
             }
         }
 
@@ -228,13 +235,18 @@ namespace DriverManager
                 return;
             }
 
-            // Selections are copied into the working copy only after both checks pass. Assign then
-            // pushes them to the caller's object, which stays untouched on cancel.
-            CheckedZonesToList(FDriverAfter.Zones);
-            CheckedRegionsToList(FDriverAfter.Regions);
-            // Produces "A; B; " with a trailing separator, or an empty string when nothing is
-            // ticked.
-            FDriverAfter.Region = SelectedRegionNamesToString();
+            // Selections are copied into the working copy only after both checks pass, and only
+            // from lists that were read. Assign then pushes them to the caller's object, which
+            // stays untouched on cancel.
+            if (!FZoneListFailed)
+                CheckedZonesToList(FDriverAfter.Zones);
+            if (!FRegionListFailed)
+            {
+                CheckedRegionsToList(FDriverAfter.Regions);
+                // Produces "A; B; " with a trailing separator, or an empty string when nothing is
+                // ticked.
+                FDriverAfter.Region = SelectedRegionNamesToString();
+            }
 
             FDriverBefore.Assign(FDriverAfter); 
         }

@@ -38,7 +38,7 @@ namespace DriverManager
         {
             lock (FCS)
                 foreach (KeyValuePair<Int32, DriverRoute> route in FRoutes)
-                    route.Value.RemoveOlderThan(AMinutes);            
+                    route.Value.RemoveOlderThan(AMinutes * 60);            
         }
 
         /// <summary>

@@ -37,6 +37,11 @@ public partial class ManageNotesFrm : Form {
   /// </summary>
   private BindingSource FFinishNotesBinder;
 
+  /// <summary>
+  /// Set when the notes could not be loaded: saving then deletes no note it did not read
+  /// </summary>
+  private Boolean FLoadFailed;
+
   #endregion Private Attributes
 
   #region Public Attributes
@@ -178,6 +183,7 @@ public partial class ManageNotesFrm : Form {
       // Load errors are only logged; the form opens with whatever notes were read before the
       // failure.
       ManagerClass.DoLog("[ManageNotes] Error occured while loading notes. " + e.Message);
+      FLoadFailed = true;
     }
 
     this.ManageButtonStates();
@@ -266,8 +272,9 @@ public partial class ManageNotesFrm : Form {
             if (FFinishNotesAfter.Count != FFinishNotesBefore.Count)
               this.Changed = true;
 
-            // With no notes left, a single delete by type replaces removing each note.
-            if (FFinishNotesAfter.Count == 0)
+            // With no notes left, a single delete by type replaces removing each note, once they
+            // were all loaded.
+            if (FFinishNotesAfter.Count == 0 && !FLoadFailed)
             {
               RemoveAllNotes(NoteType.Finishing, queryConnection, saveTransaction);
               saveTransaction.Commit();

@@ -4,6 +4,10 @@
  * when a loaded file omits it. Copy gives an independent copy, including the two tooltip
  * configurations.
  */
+using System;
+using System.Security.Cryptography;
+using System.Text;
+
 namespace DriverManager
 {
     public class ManagerConfig
@@ -14,6 +18,15 @@ namespace DriverManager
         public string SQLServer { get; set; }       // Server to use with database
         public string SQLUserName { get; set; }     // User to connect to SQL server with
         public string SQLPassword { get; set; }     // Password to connect to SQL server with
+
+        // The file keeps the password protected for the current user; a plain SQLPassword is still
+        // read from a file written before, but never written.
+        public bool ShouldSerializeSQLPassword() { return false; }
+        public string SQLPasswordProtected
+        {
+            get { return Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(SQLPassword), null, DataProtectionScope.CurrentUser)); }
+            set { SQLPassword = Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(value), null, DataProtectionScope.CurrentUser)); }
+        }
 
         public ushort HistoryTime { get; set; }     // Seconds within request
         public ushort InactiveTime { get; set; }    // Seconds data for object is valid

@@ -146,6 +146,7 @@ namespace DriverManager
         {
             // The socket is created once and reused across reconnects, so the handlers are
             // attached only one time.
+            Boolean LConnected;
             lock (FCS)
             {
                 // Проверка на активность соединения (запрошено отключение)
@@ -172,19 +173,19 @@ namespace DriverManager
                     // A failure is only logged; the result comes from the Connected state below.
                     DriverManager.ManagerClass.DoLog("Failed to connect to server. " + excp.Message);
                 }
+                // Read under the lock: a lost link clears the socket as soon as it is released.
+                LConnected = (FConnection != null) && FConnection.Connected;
             }
 
             // Events are raised outside the lock so handlers can call back into this object
             // without deadlocking.
-            if ((OnConnected != null) && (FConnection.Connected))
+            if ((OnConnected != null) && (LConnected))
                 OnConnected();
 
-            if ((OnConnectionStateChanged != null) && (FConnection.Connected))
-                OnConnectionStateChanged(FConnection.Connected);
+            if ((OnConnectionStateChanged != null) && (LConnected))
+                OnConnectionStateChanged(LConnected);
             
-            // If the connection was inactive and the socket was never created, this line reads a
-            // null socket.
-            return FConnection.Connected;
+            return LConnected;
         }
 
         /// <summary>
@@ -210,11 +211,12 @@ namespace DriverManager
                         catch { }
 
                     // Если сокет был создан - удаляем
-                    if ((FConnection != null) && (FConnection.Connected))
+                    if (FConnection != null)
                     {
-                        // Only a connected socket is torn down; a socket that never connected
-                        // stays and is reused by the next Connect.
-                        FConnection.Shutdown(SocketShutdown.Both);
+                        // Only a connected socket is shut down; one that never connected is
+                        // closed all the same, and the next Connect builds a new one.
+                        if (FConnection.Connected)
+                            FConnection.Shutdown(SocketShutdown.Both);
                         FConnection.Close();
                         FConnection.Dispose();
                         FConnection = null;

@@ -1217,11 +1217,12 @@ namespace DriverManager
                 ManagerClass.DoLog(String.Format("[MAP][ZoomObjectAndDrivers] Object marker found in the object markers. Lat:{0}, Lon:{1}", _objectMarker.Position.Lat, _objectMarker.Position.Lng));
             }
 
-            // Keyed by distance in kilometres. While fewer than ADriverCount drivers are held,
-            // each one is added. After that, a driver replaces the farthest held entry when that
-            // is farther than it. For example, with ADriverCount 2 holding 6 km and 8 km, a
-            // driver at 5 km replaces the 8 km entry, not the 6 km one.
-            Dictionary<Double, GMapMarkerImage> _dc = new Dictionary<Double, GMapMarkerImage>();
+            // Pairs of distance in kilometres and marker; two drivers may share a distance. While
+            // fewer than ADriverCount drivers are held, each one is added. After that, a driver
+            // replaces the farthest held entry when that is farther than it. For example, with
+            // ADriverCount 2 holding 6 km and 8 km, a driver at 5 km replaces the 8 km entry, not
+            // the 6 km one.
+            List<KeyValuePair<Double, GMapMarkerImage>> _dc = new List<KeyValuePair<Double, GMapMarkerImage>>();
 
             Position pos2 = new Position() { Latitude = _objectMarker.Position.Lat, Longitude = _objectMarker.Position.Lng };
             foreach (GMapMarker gm in FDriverMarkers.Markers)
@@ -1231,15 +1232,15 @@ namespace DriverManager
 
                 if (_dc.Count < ADriverCount)
                 {
-                    _dc.Add(distance, gm as GMapMarkerImage);
+                    _dc.Add(new KeyValuePair<Double, GMapMarkerImage>(distance, gm as GMapMarkerImage));
                 }
                 else
                 {
                     KeyValuePair<Double, GMapMarkerImage> kvp = _dc.Where(m => m.Key > distance).OrderByDescending(m => m.Key).FirstOrDefault();
                     if (kvp.Value != null)
                     {
-                        _dc.Remove(kvp.Key);
-                        _dc.Add(distance, gm as GMapMarkerImage);
+                        _dc.Remove(kvp);
+                        _dc.Add(new KeyValuePair<Double, GMapMarkerImage>(distance, gm as GMapMarkerImage));
                     }
                 }
             }
@@ -1903,8 +1904,10 @@ namespace DriverManager
                        if (FObjectMarkerQueue.Count > 0)
                        {
                            ManagerClass.DoLog(String.Format("Handling object marker updates. Current state: {0} - visible, {1} - hidden.", FBaseObjectMarkers.Markers.Count, FHiddenObjects.Count));
-                           states = OnRequestObjectStates(FObjectMarkerQueue);
-                           ManagerClass.DoLog(String.Format("Got {0} state updates from db.", states.Count));
+                           // Joined to a full list fetched in this pass rather than replacing it.
+                           Dictionary<Int32, Tuple<TObjectState, Boolean>> queued = OnRequestObjectStates(FObjectMarkerQueue);
+                           if (states == null) states = queued; else foreach (var q in queued) states[q.Key] = q.Value;
+                           ManagerClass.DoLog(String.Format("Got {0} state updates from db.", queued.Count));
                            // The queue is cleared only after its IDs have been passed to
                            // OnRequestObjectStates.
                            FObjectMarkerQueue.Clear();
@@ -2273,11 +2276,12 @@ namespace DriverManager
         }
 
         /// <summary>
-        /// Disposes the designer container; the map and buttons are disposed with the child
-        /// controls by the base class.
+        /// Ends the refresher and disposes the designer container; the map and buttons are
+        /// disposed with the child controls by the base class.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            EnabledMapRefresh = false;
             if (disposing && components != null)
             {
                 components.Dispose();

@@ -60,6 +60,7 @@ namespace DriverManager
         }
         protected void HandleTooltipMode()
         {
+            FUseCompactTooltipFormat = false;
             if ((FToolTipHidden) && (FTooltipCompact))
                 FUseCompactTooltipFormat = true;
             else
@@ -95,7 +96,9 @@ namespace DriverManager
         {
             lock (FCS)
             {
+                Pen LOld = ToolTip.Stroke;
                 ToolTip.Stroke = new Pen(AColor, 1f);
+                LOld.Dispose();
             }
         }
 
@@ -152,7 +155,7 @@ namespace DriverManager
 
                     ATootlip =
                         ATootlip.Replace(
-                            (lastLine ? "" : ((newLine) && (!lastElement)) ? "[n]" : "") +
+                            (lastLine ? "" : ((newLine) && (!lastElement) && (ix > 0)) ? "[n]" : "") +
                             "[" + AElement + "]" +
                             (lastLine ? ((newLine) ? "[n]" : "") : ""),
                             "");

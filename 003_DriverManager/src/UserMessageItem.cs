@@ -386,9 +386,9 @@ namespace DriverManager
                 return;
             }
 
-            // HideSilent is used here, so FormHidden is not reached and FShowing stays true after
-            // this call.
+            // HideSilent is used here, so FormHidden is not reached: the flag is cleared here.
             FMessageWindow.HideSilent();
+            FShowing = false;
             FMessageWindow = null;
             if (OnFormHide != null)
             {

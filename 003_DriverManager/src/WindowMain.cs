@@ -489,8 +489,8 @@ namespace DriverManager {
         private void driverListGrd_CellDoubleClick(object sender, DataGridViewCellEventArgs e) {
             // Double-click has two meanings: in driver selection with an open event it assigns the
             // event to the clicked driver, in free or driver zoom mode it centres the map on the
-            // selected driver.
-            if (ManagerClass.CurrentManagerMode == ManagerMode.DriverSelection && ManagerClass.EventID > 0) {
+            // selected driver. A double-click on the header (row -1) assigns nothing.
+            if (ManagerClass.CurrentManagerMode == ManagerMode.DriverSelection && ManagerClass.EventID > 0 && e.RowIndex >= 0) {
                 ManagerClass.DoLog("Trying to assign an event.");
                 int driverId = Convert.ToInt32(driverListGrd.Rows[e.RowIndex].Cells["ID"].Value);
                 string driverName = driverListGrd.Rows[e.RowIndex].Cells["DriverName"].Value.ToString();

@@ -30,7 +30,7 @@ namespace DriverManager.Controls
             {
                 // Ensure that the cell used for the template is a MaskedEditCell.
                 if (value != null &&
-                    !value.GetType().IsAssignableFrom(typeof(MaskedEditCell)))
+                    !typeof(MaskedEditCell).IsAssignableFrom(value.GetType()))
                 {
                     throw new System.InvalidCastException("Must be MaskedEditCell");
                 }
@@ -52,8 +52,10 @@ namespace DriverManager.Controls
             base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
 
             // EditType makes the grid create a MaskedTimeControl, so the as cast yields that
-            // control; a null cell value loads DefaultNewRowValue, 00:00:00.
+            // control; a null cell value loads DefaultNewRowValue, 00:00:00. Loading is no edit:
+            // the control leaves the grid meanwhile, so the cell is not marked dirty.
             MaskedTimeControl ctl = (this.DataGridView.EditingControl as MaskedTimeControl);
+            ctl.EditingControlDataGridView = null;
             if (this.Value == null)
             {
                 ctl.Text = this.DefaultNewRowValue.ToString();
@@ -62,6 +64,7 @@ namespace DriverManager.Controls
             {
                 ctl.Text = this.Value.ToString();
             }
+            ctl.EditingControlDataGridView = this.DataGridView;
         }
 
         public override Type EditType
