@@ -791,6 +791,7 @@ namespace DriverManager
                     Double? Latitude = row.Field<Double?>(LatitudeCol);
                     Double? Longitude = row.Field<Double?>(LongitudeCol);
                     if ((DriverID != null)
+                        && (Time != null)
                         && (Latitude != null)
                         && (Longitude != null))
                     {

@@ -242,28 +242,31 @@ namespace DriverManager
 
         public ObjectMarker Copy()
         {
-            // Passes the current image object itself, not a clone, so the copy shares it until
-            // UpdateImage replaces it.
-            ObjectMarker LResult = new ObjectMarker(base.Position, base.MarkerImage, base.ID, this.FOwnData.Name, this.FOwnData.Number, this.FOwnData.Address);
-            LResult.FOwnData.State = this.FOwnData.State;
-            LResult.FOwnData.IsAlarmed = this.FOwnData.IsAlarmed;
-
-            LResult.FTooltipCompact = this.FTooltipCompact;
-            LResult.FTooltipCompactTextFormat = this.FTooltipCompactTextFormat;
-            LResult.FToolTipHidden = this.FToolTipHidden;
-            LResult.FTooltipTextFormat = this.FTooltipTextFormat;
-
-            LResult.FMultiPart = this.FMultiPart;
-            // Builds a new list that holds the same record objects. Later IsAlarmed or State
-            // changes to a record show in both markers, but adding or removing records affects
-            // only one.
-            if (this.FSubData != null)
+            lock (MeldenixNavMarker.FCS)
             {
-                LResult.FSubData = new List<ObjectTooltipRecord>();
-                LResult.FSubData.AddRange(this.FSubData);
-            }
+                // Passes the current image object itself, not a clone, so the copy shares it until
+                // UpdateImage replaces it.
+                ObjectMarker LResult = new ObjectMarker(base.Position, base.MarkerImage, base.ID, this.FOwnData.Name, this.FOwnData.Number, this.FOwnData.Address);
+                LResult.FOwnData.State = this.FOwnData.State;
+                LResult.FOwnData.IsAlarmed = this.FOwnData.IsAlarmed;
 
-            return LResult;
+                LResult.FTooltipCompact = this.FTooltipCompact;
+                LResult.FTooltipCompactTextFormat = this.FTooltipCompactTextFormat;
+                LResult.FToolTipHidden = this.FToolTipHidden;
+                LResult.FTooltipTextFormat = this.FTooltipTextFormat;
+
+                LResult.FMultiPart = this.FMultiPart;
+                // Builds a new list that holds the same record objects. Later IsAlarmed or State
+                // changes to a record show in both markers, but adding or removing records affects
+                // only one.
+                if (this.FSubData != null)
+                {
+                    LResult.FSubData = new List<ObjectTooltipRecord>();
+                    LResult.FSubData.AddRange(this.FSubData);
+                }
+
+                return LResult;
+            }
         }
 
         public Boolean IsMultiPart

@@ -69,6 +69,7 @@ namespace DriverManager
                 // The stored password is Base64 text, decoded to bytes and read as UTF-8; invalid
                 // Base64 throws FormatException and lands in the same catch.
                 SQLPassword = System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(ConnectionRoot.GetValue("Password").ToString()));
+                ConnectionRoot.Close(); ConfigRoot.Close(); MeldenixRoot.Close();
             }
             catch (Exception Except)
             {
@@ -85,6 +86,7 @@ namespace DriverManager
                 RegistryKey ConnectionRoot = ConfigRoot.OpenSubKey("TCPConnection");
 
                 ServerIP = ConnectionRoot.GetValue("Host").ToString();
+                ConnectionRoot.Close(); ConfigRoot.Close(); MeldenixRoot.Close();
             }
             catch (Exception Except)
             {
@@ -104,6 +106,7 @@ namespace DriverManager
                 {
                     Language = ConfigRoot.GetValue("Language").ToString();
                 }
+                ConfigRoot.Close(); MeldenixRoot.Close();
             }
             catch (Exception Except)
             {
@@ -130,9 +133,8 @@ namespace DriverManager
                 string ModulePath = Path.Combine(AssemblyPath, "DriverManager.xml");
 
                 XmlSerializer XMLSerial = new XmlSerializer(typeof(ManagerConfig));
-                TextWriter FileStream = new StreamWriter(ModulePath);
-                XMLSerial.Serialize(FileStream, Settings);
-                FileStream.Close();
+                using (TextWriter FileStream = new StreamWriter(ModulePath))
+                    XMLSerial.Serialize(FileStream, Settings);
             }
             catch
             {
@@ -159,13 +161,12 @@ namespace DriverManager
                 string ModulePath = Path.Combine(AssemblyPath, "DriverManager.xml");
 
                 XmlSerializer XMLSerial = new XmlSerializer(typeof(ManagerConfig));
-                TextReader FileStream = new StreamReader(ModulePath);
                 // The serializer builds a new ManagerConfig through its constructor and sets only
                 // the elements present in the file, so settings missing from the file keep the
                 // constructor defaults. On any failure the previous Settings object stays in
                 // place.
-                Settings = (ManagerConfig)XMLSerial.Deserialize(FileStream);
-                FileStream.Close();
+                using (TextReader FileStream = new StreamReader(ModulePath))
+                    Settings = (ManagerConfig)XMLSerial.Deserialize(FileStream);
             }
             catch
             {

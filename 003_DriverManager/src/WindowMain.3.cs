@@ -168,7 +168,7 @@ namespace DriverManager
       // The confirmation is asked before the selection is checked.
       if (MessageBox.Show(Translator.Translation.TranslateText("setObjectCoordsConfirm"), Translator.Translation.TranslateText("setCorrdsTitle"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No){ return;}
       if (assignedEventsGrd.SelectedRows.Count == 0){
-        MessageBox.Show(Translator.Translation.TranslateText("selectRecord"), "", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+        MessageBox.Show(Translator.Translation.TranslateText("selectRecord"), "", MessageBoxButtons.OK, MessageBoxIcon.Information);
         return;
       }
       DataGridViewRow driverRow = assignedEventsGrd.SelectedRows[0];

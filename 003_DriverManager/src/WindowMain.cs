@@ -654,7 +654,8 @@ namespace DriverManager {
                         } finally {
                             Connection.Close();
                         }
-                    } catch {
+                    } catch (Exception e) {
+                        ManagerClass.DoLog(String.Format("Error while finishing the event. {0}.", e.Message));
                     }
                 } else {
                     ManagerClass.DoLog("Finishing was rejected.");

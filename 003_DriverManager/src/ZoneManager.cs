@@ -694,6 +694,9 @@ namespace DriverManager
             catch (Exception ex)
             {
                 ManagerClass.DoLog("[ZONES] Error occured while trying to load zone points. " + ex.Message);
+                // The zone list's load stops here too, rather than going on with points that do
+                // not match its zones.
+                throw;
             }
         }
 

@@ -43,7 +43,7 @@ namespace DriverManager.Controls
         public Image ButtonImage
         {
             get { return buttonImg.Image; }
-            set { buttonImg.Image = value; if (buttonImg.Image.Height < this.Height)
+            set { buttonImg.Image = value; if (buttonImg.Image != null && buttonImg.Image.Height < this.Height)
             {
                 // Centers a shorter image vertically after a 2-pixel allowance: with height 18 and
                 // a 10-pixel image, res is 6 and the top padding is 3. A taller image keeps the
