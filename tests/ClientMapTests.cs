@@ -218,6 +218,14 @@ namespace Tests
         }
 
         [Fact]
+        public void ANoteEndingInACharacterCodeKeepsItsObjectListed()
+        {
+            Poll("Markers:Warehouse;54.70;23.60;Gate 2&#13;0;1;101;0|Bank;55.10;24.30;Back door;0;1;102;0");
+
+            Assert.Equal(new[] { "Warehouse", "Bank" }, Get<CheckedListBox>("objectListLst").Items.Cast<object>().Select(i => i.ToString()));
+        }
+
+        [Fact]
         public void ZonesAreListedDrawnCentredAndShownOrHiddenTogether()
         {
             Poll(Zones);

@@ -197,7 +197,7 @@ namespace ClientMap
         {
             AData = AData.Replace("&#13&#10", Environment.NewLine);
 
-            for (int p = AData.IndexOf("&#"); p > -1; p = AData.IndexOf("&#", p + 1))
+            for (int p = AData.IndexOf("&#"); p > -1 && p + 6 <= AData.Length; p = AData.IndexOf("&#", p + 1))
             {
                 string ChSt = AData.Substring(p + 2, 4);
                 Int16 Ch;
