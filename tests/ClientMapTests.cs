@@ -240,6 +240,11 @@ namespace Tests
             Assert.Empty(zones.Polygons);
             Click("showZonesBtn_Click");
             Assert.Equal(2, zones.Polygons.Count);
+
+            Poll("Zones:-33.80;-70.70;-33.80;-70.50;-33.60;-70.50;-33.60;-70.70;3;South");
+            ClickList("zoneListLst", 0);
+            Assert.Equal(-33.70, Map.Position.Lat, 4);
+            Assert.Equal(-70.60, Map.Position.Lng, 4);
         }
 
         [Fact]

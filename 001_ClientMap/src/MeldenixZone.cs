@@ -80,13 +80,13 @@ namespace ClientMap
 
         /// <summary>
         /// Returns the midpoint of the smallest and largest values on each axis, so points (10, 20)
-        /// and (14, 26) give (12, 23). With no points, the starting bounds give (499.5, 499.5).
+        /// and (14, 26) give (12, 23). With no points, the starting bounds give (0, 0).
         /// </summary>
         public Tuple<float, float> MiddlePoint()
         {
-            float MaxX = 0;
+            float MaxX = -999;
             float MinX = 999;
-            float MaxY = 0;
+            float MaxY = -999;
             float MinY = 999;
 
             foreach (Tuple<float,float> poly in Polygon)
