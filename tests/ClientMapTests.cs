@@ -332,6 +332,9 @@ namespace Tests
             Assert.Equal("INSERT INTO RenmemexDriverZones (zoneid, driverid) VALUES (5,7)", sql);
             list.SetItemChecked(0, false);
             Assert.Equal("DELETE FROM RenmemexDriverZones WHERE zoneid = 5 AND driverid = 7", sql);
+            Pass((p, n) => FHandler.AddDriverZoneToList(p, n, 6, false), "Depot");
+            list.SetItemChecked(1, true);
+            Assert.Equal("INSERT INTO RenmemexDriverZones (zoneid, driverid) VALUES (6,7)", sql);
             GC.KeepAlive(onChecked);
         }
 

@@ -26,7 +26,7 @@ namespace ClientMap
             }
             // ItemCheck fires before the new state is stored. GetSQL therefore reads the old state
             // and builds the statement for the change about to happen.
-            OnZoneChecked(GetSqlInvoked());
+            OnZoneChecked(GetSqlInvoked(e.Index));
         }
 
         public void Clear()
@@ -62,7 +62,7 @@ namespace ClientMap
         }
 
 
-        public string GetSqlInvoked()
+        public string GetSqlInvoked(int AIndex)
         {
             if (zoneListLst.InvokeRequired)
             {
@@ -71,17 +71,17 @@ namespace ClientMap
                 // is returned.
                 zoneListLst.Invoke(new Action(() =>
                 {
-                    returnable = GetSQL();
+                    returnable = GetSQL(AIndex);
                 }));
                 return returnable;
             }
             else
             {
-                return GetSQL();
+                return GetSQL(AIndex);
             }
         }
 
-        private string GetSQL()
+        private string GetSQL(int AIndex)
         {
             // Returns an empty string when no row is selected or no driver is set (ID below 1).
             // Callers receive "" rather than a statement.
@@ -94,12 +94,12 @@ namespace ClientMap
                 return string.Empty;
             }
 
-            ZoneItem selected = zoneListLst.SelectedItem as ZoneItem;
+            ZoneItem selected = zoneListLst.Items[AIndex] as ZoneItem;
             LogHandler.Log(string.Format("[DriverZoneList] Selected item: {0}", selected.Name));
 
             // Unchecked now means the pending change checks the item, so an INSERT is built.
             // Otherwise a DELETE is built.
-            if (!zoneListLst.GetItemChecked(zoneListLst.SelectedIndex))
+            if (!zoneListLst.GetItemChecked(AIndex))
             {
                 // Zone is about to be checked - user wants to insert into DB
                 return string.Format("INSERT INTO RenmemexDriverZones (zoneid, driverid) VALUES ({0},{1})", selected.ZoneId, DriverID);
