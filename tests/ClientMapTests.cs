@@ -42,10 +42,15 @@ namespace Tests
             FServer.Start();
             new Thread(Serve) { IsBackground = true }.Start();
 
-            // The map's handlers are static: earlier tests' frames are still on their events, and a drag stays.
+            // The map's handlers are static: earlier tests' frames are still on their events, and a drag,
+            // the driver selection, a check box press and the cleared first list stay.
             foreach (string e in new[] { "ZoneHandler.OnZoneFinished", "DriverHandler.DriverUpdated", "ObjectHandler.SetCoordinateView" })
                 typeof(ClientMapHandler).Assembly.GetType("ClientMap." + e.Split('.')[0])
                     .GetField(e.Split('.')[1], BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            Type drivers = typeof(ClientMapHandler).Assembly.GetType("ClientMap.DriverHandler");
+            drivers.GetField("FDriverListLoaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+            drivers.GetField("FCurrentlySelectedDriver", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, -1);
+            drivers.GetField("FMouseDownAtDriverCheckBox", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             ObjectHandler.MapDrag = false;
             ObjectHandler.UserSelection = false;
             FLogger = (d, n) => { lock (FLog) FLog.Add(Encoding.Default.GetString(d, 0, n)); };
@@ -116,6 +121,13 @@ namespace Tests
         {
             Get<CheckedListBox>(AList).SelectedIndex = AIndex;
             Call(FFrame, AList + "_MouseUp", null, new MouseEventArgs(MouseButtons.Left, 1, 50, 5, 0));
+        }
+
+        void ClickCheckBox(string AList, int AIndex)
+        {
+            Get<CheckedListBox>(AList).SelectedIndex = AIndex;
+            Call(FFrame, AList + "_MouseDown", null, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+            Call(FFrame, AList + "_MouseUp", null, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
         }
 
         GMapControl Map { get { return Get<GMapControl>("FMap"); } }
@@ -223,6 +235,39 @@ namespace Tests
             Poll("Markers:Warehouse;54.70;23.60;Gate 2&#13;0;1;101;0|Bank;55.10;24.30;Back door;0;1;102;0");
 
             Assert.Equal(new[] { "Warehouse", "Bank" }, Get<CheckedListBox>("objectListLst").Items.Cast<object>().Select(i => i.ToString()));
+        }
+
+        [Fact]
+        public void ATrackUpdateTogglesNoCheckBoxAndACheckedObjectOrDriverStaysShown()
+        {
+            Type handler = typeof(ClientMapHandler).Assembly.GetType("ClientMap.ObjectHandler");
+            FieldInfo target = handler.GetField("FSelectionTarget", BindingFlags.NonPublic | BindingFlags.Static);
+            target.SetValue(null, Enum.ToObject(target.FieldType, 0));
+            CheckedListBox objects = Get<CheckedListBox>("objectListLst");
+            GMapOverlay tracks = Get<GMapOverlay>("TrackOverlay");
+            Poll("Markers:Patrol car;54.95;24.10;Moving;0;2;104;1");
+            // A poll comes while the check box is still pressed.
+            objects.SelectedIndex = 0;
+            Call(FFrame, "objectListLst_MouseDown", null, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+            Poll("ObjectTracks:104;54.96;24.12;x");
+            Assert.True(objects.GetItemChecked(0));
+            Assert.Single(tracks.Markers);
+
+            // Hidden, moved by a track update, then checked again.
+            Poll("Markers:Patrol car;54.95;24.10;Moving;0;2;104;1");
+            ClickCheckBox("objectListLst", 0);
+            Poll("ObjectTracks:104;54.96;24.12;x");
+            ClickCheckBox("objectListLst", 0);
+            Assert.True(objects.GetItemChecked(0));
+            Assert.Single(tracks.Markers);
+
+            CheckedListBox drivers = Get<CheckedListBox>("driverListLst");
+            Poll("Drivers:Ona;54.80;23.80;356938035649001;10:00;10:00;0;Off;;;0");
+            ClickCheckBox("driverListLst", 0);
+            Poll("Drivers:Ona;54.81;23.82;356938035649001;10:01;10:01;20;Off;;;0");
+            ClickCheckBox("driverListLst", 0);
+            Assert.True(drivers.GetItemChecked(0));
+            Assert.Single(Get<GMapOverlay>("DriversOverlay").Markers);
         }
 
         [Fact]

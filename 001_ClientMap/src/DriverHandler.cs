@@ -157,7 +157,7 @@ namespace ClientMap
                 if (!itemChecked && Marker == null)
                 {
                     AddDriversToMap(new List<RenmemexDriver>() { SelectedDriver });
-                } else if (Marker != null)
+                } else if (itemChecked && Marker != null)
                 {
                     RemoveDriversFromMap(new List<string>() { SelectedDriver.IMEI });
                 }

@@ -235,7 +235,7 @@ namespace ClientMap
             Boolean lIsSelectedFromList = false;
             // check if checkbox has been selected and
             // add or remove the new marker
-            if(FMouseDownAtObjectCheckBox)
+            if(FMouseDownAtObjectCheckBox && !AKeepState)
             {
                 // check if the same object is selected again
                 lIsSelectedFromList = (ObjectList.SelectedIndex != FCurrentlySelectedObject);
@@ -261,8 +261,9 @@ namespace ClientMap
                     // the box is becoming checked.
                     AddObjectsToMap(new List<MeldenixObject>() {lObject});
                 }
-                else if((lCurrentMarker != null)
-                    ||  (lTrackMarker != null))
+                else if(lIsChecked
+                    &&  ((lCurrentMarker != null)
+                    ||  (lTrackMarker != null)))
                 {
                     // Unchecking hides the route but keeps it in the overlay, so checking again
                     // can rebuild the track marker from it.
