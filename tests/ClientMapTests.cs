@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -358,6 +359,18 @@ namespace Tests
 
             PointLatLng p = Map.FromLocalToLatLng(100, 100);
             Assert.Equal(string.Format("{0:0.000000},{1:0.000000}", p.Lat, p.Lng), Get<TextBox>("coordinatesEdt").Text);
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("lt-LT");
+                ClickMap(200, 150);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+            p = Map.FromLocalToLatLng(200, 150);
+            Assert.Equal(string.Format(CultureInfo.InvariantCulture, "{0:0.000000},{1:0.000000}", p.Lat, p.Lng), Get<TextBox>("coordinatesEdt").Text);
         }
 
         [Fact]

@@ -791,7 +791,7 @@ namespace ClientMap
         return;
       // The copy text uses 6 decimals and the labels use 7. For example, a latitude of 54.9037041
       // is written as "54.903704" in the text box.
-      coordinatesEdt.Text = String.Format("{0:0.000000},{1:0.000000}", APoint.Lat, APoint.Lng);
+      coordinatesEdt.Text = String.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.000000},{1:0.000000}", APoint.Lat, APoint.Lng);
       coordLatitudeLab.Text = String.Format("{1}: {0:0.0000000}", APoint.Lat, Translation.Translate("coordLatitude").TextValue);
       coordLongitudeLab.Text = String.Format("{1}: {0:0.0000000}", APoint.Lng, Translation.Translate("coordLongitude").TextValue);
     }
