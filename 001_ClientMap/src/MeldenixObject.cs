@@ -159,7 +159,7 @@ namespace ClientMap
             try
             {
                 // An ID given in the record replaces the one passed to the constructor.
-                ID = Convert.ToInt32(AData[6]);
+                ID = Convert.ToInt64(AData[6]);
             }
             catch
             {
