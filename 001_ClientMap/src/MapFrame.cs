@@ -311,9 +311,8 @@ namespace ClientMap
                 continue;
 
               // The section name keeps its trailing colon, so it is compared as "Drivers:" and so
-              // on. The data is cut from the untrimmed line at the colon's position in the trimmed
-              // line, so a line with leading whitespace loses its first characters.
-              string dataPart = part.Substring(p+1).Trim();
+              // on. The data is cut from the trimmed line, where the colon's position was found.
+              string dataPart = part.Trim().Substring(p+1).Trim();
               // Each section is applied through InvokeThis, so a parse error is logged there and
               // the loop goes on with the next section instead of dropping the rest of the
               // response.
