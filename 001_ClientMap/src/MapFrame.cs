@@ -703,14 +703,14 @@ namespace ClientMap
 
         try
         {
-          // FilterIndex counts from 1 (BMP=1, JPG=2, PNG=3). 0 and -1 fall back to Bitmap.Save
-          // without a format, which writes PNG and not BMP.
+          // FilterIndex counts from 1 (BMP=1, JPG=2, PNG=3). 0 and -1 fall back to BMP, the
+          // default extension.
           switch (dlg.FilterIndex)
           {
             case -1:
             case 0:
             case 1:
-              bm.Save(dlg.FileName);
+              bm.Save(dlg.FileName, System.Drawing.Imaging.ImageFormat.Bmp);
               break;
             case 2:
               bm.Save(dlg.FileName, System.Drawing.Imaging.ImageFormat.Jpeg);
