@@ -725,6 +725,7 @@ namespace ClientMap
           MessageBox.Show(String.Format(Translation.TranslateText("failedToSaveMap"), ex.Message),
             Translation.TranslateText("error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
+        bm.Dispose();
       }
     }
 
