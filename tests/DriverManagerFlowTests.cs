@@ -22,7 +22,7 @@ namespace Tests
     /// <summary>
     /// DriverManager's jobs through the dispatch server: the window runs on the test thread with its
     /// ManagerConnection linked over loopback to a socket of the test that stands where the server is.
-    /// Needs the davp database of 003_DriverManager/sql/setup.sh.
+    /// Needs the davp database of DriverManager/sql/setup.sh.
     /// </summary>
     public class DriverManagerFlowTests
     {

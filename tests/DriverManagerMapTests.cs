@@ -15,7 +15,7 @@ namespace Tests
 {
     /// <summary>
     /// DriverManager's map jobs through MapControl and ZoneManager as WindowMain joins them, on the
-    /// davp sample rows of 003_DriverManager/sql/setup.sh; the server allows drivers 1 Jonas,
+    /// davp sample rows of DriverManager/sql/setup.sh; the server allows drivers 1 Jonas,
     /// 2 Petras, 3 Ona and 4 Rasa.
     /// </summary>
     public class DriverManagerMapTests

@@ -15,7 +15,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// DriverManager against the davp database that 003_DriverManager/sql/setup.sh makes. The
+    /// DriverManager against the davp database that DriverManager/sql/setup.sh makes. The
     /// program's state is static, so these run one after another in one class.
     /// </summary>
     public class DriverManagerTests

@@ -13,7 +13,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// PushSender against the davp database (003_DriverManager/sql/setup.sh), the Mono registry and
+    /// PushSender against the davp database (DriverManager/sql/setup.sh), the Mono registry and
     /// a receiver listening in the test; event log entries are written as files (MONO_EVENTLOG_TYPE).
     /// DoPush is called, as Push only adds the modal error box.
     /// </summary>

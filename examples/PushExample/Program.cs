@@ -1,6 +1,6 @@
-// Example for DriverWebPush (004): does the host program's part. It writes the client system's
+// Example for DriverWebPush: does the host program's part. It writes the client system's
 // database connection to HKCU\Software\SelviDexClient\DBConnection (the davp database of
-// 003_DriverManager/sql/setup.sh), then pushes the event, user and object ids given on the command
+// DriverManager/sql/setup.sh), then pushes the event, user and object ids given on the command
 // line to the URL in davp.dbo.variables and prints the result.
 using System;
 using System.Text;

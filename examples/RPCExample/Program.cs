@@ -1,4 +1,4 @@
-// Example for LanveRixData (002) and External (005): a data object written and read back, then
+// Example for LanveRixData and External: a data object written and read back, then
 // messages sent through an RPCSocket over loopback and printed as they arrive.
 using System;
 using System.IO;

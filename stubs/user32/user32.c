@@ -1,6 +1,6 @@
 /* Stand-in for the user32.dll functions the code base calls (SetParent, EnableWindow), for Mono on
  * X11, where a control's Handle is its X window. Built by build.sh into libuser32.so; the dllmap in
- * 001_ClientMap/ClientMap.dll.config maps user32.dll to it. */
+ * ClientMap/ClientMap.dll.config maps user32.dll to it. */
 #include <X11/Xlib.h>
 
 static Display *FDisplay;
