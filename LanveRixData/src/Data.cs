@@ -287,8 +287,7 @@ namespace LanveRix.Data
         {
             // Every field is a value type, so this shallow clone is fully independent of the
             // original.
-            Location loc = MemberwiseClone() as Location;
-            return loc;
+            return MemberwiseClone() as Location;
         }
 
     }
@@ -357,7 +356,7 @@ namespace LanveRix.Data
             w.Write(hasname);
             if ( hasname ) w.Write(Name);
             // Null and empty data both go out as a zero length with no bytes after it.
-            if (  Data == null || Data.Length == 0  ) w.Write((int)0);
+            if (  Data == null || Data.Length == 0  ) w.Write(0);
             else { w.Write(Data.Length); w.Write(Data, 0, Data.Length); }
         }
 
@@ -408,7 +407,7 @@ namespace LanveRix.Data
 
         public State(string name) : this(0, name) { }
 
-        public State(int id, string name) : this(id, name, TimeSpan.FromTicks(0)) { }
+        public State(int id, string name) : this(id, name, TimeSpan.Zero) { }
 
         public State(int id, string name, TimeSpan length) : this(id, name, length, Colour.Empty) { }
 
