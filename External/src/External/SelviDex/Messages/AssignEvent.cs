@@ -8,7 +8,7 @@ namespace External.SelviDex.Messages
     /// Wire layout is three Int32 values: DriverId, MeldenixEventId, then Result as its int value.
     /// ReadData and WriteData must keep the same order.
     /// </summary>
-    [RPCID((UInt16)408)]
+    [RPCID(408)]
     public class AssignEvent : RPCMessage
     {
         #region Construction

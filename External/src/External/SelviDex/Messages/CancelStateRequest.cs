@@ -8,7 +8,7 @@ namespace External.SelviDex.Messages
     /// Carries only the CommonMessage fields. The overrides are sealed so subclasses cannot change
     /// the layout.
     /// </summary>
-    [RPCID((UInt16)411)]
+    [RPCID(411)]
     public class CancelStateRequest : CommonMessage
     {
         public CancelStateRequest() : base() { }

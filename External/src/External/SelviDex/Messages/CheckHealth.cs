@@ -7,7 +7,7 @@ namespace External.SelviDex.Messages
     /// <summary>
     /// Has no payload. The message id alone is the health check.
     /// </summary>
-    [RPCID((UInt16)419)]
+    [RPCID(419)]
     public class CheckHealth : RPCMessage
     {
         #region RPCMessage Overrides

@@ -8,7 +8,7 @@ namespace External.SelviDex.Messages
     /// Location is optional on the wire: a Boolean flag comes first, and the seven location fields
     /// follow only when it is true.
     /// </summary>
-    [RPCID((UInt16)406)]
+    [RPCID(406)]
     public class DriverGPSChanged : RPCMessage
     {
         #region Construction

@@ -8,7 +8,7 @@ namespace External.SelviDex.Messages
     /// <summary>
     /// Has no payload. It only signals that the driver list changed.
     /// </summary>
-    [RPCID((UInt16)409)]
+    [RPCID(409)]
     public class DriverListChanged : RPCMessage
     {
         #region Construction

@@ -9,7 +9,7 @@ namespace External.SelviDex.Messages
     /// Layout is Max, then a count, then that many Int32 driver ids. For example, Max 5 with
     /// drivers [7, 9] writes 5, 2, 7, 9.
     /// </summary>
-    [RPCID((UInt16)415)]
+    [RPCID(415)]
     public class Feature_MaxDrivers : RPCMessage
     {
         #region Construction

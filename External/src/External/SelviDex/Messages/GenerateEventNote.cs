@@ -7,7 +7,7 @@ namespace External.SelviDex.Messages
     /// Four Int32 values: Type, MeldenixUserId, DriverId, MeldenixEventId. The sealed overrides fix this
     /// order.
     /// </summary>
-    [RPCID((UInt16)416)]
+    [RPCID(416)]
     public class GenerateEventNote : RPCMessage
     {
         #region Nested Types

@@ -7,7 +7,7 @@ namespace External.SelviDex.Messages
     /// Carries a single DateTime. The constructor stamps it with local time, and ReadData
     /// overwrites it with the sender's value.
     /// </summary>
-    [RPCID((UInt16)400)]
+    [RPCID(400)]
     public class ManagerPing : RPCMessage
     {
         #region Data Members

@@ -7,7 +7,7 @@ namespace External.SelviDex.Messages
     /// <summary>
     /// Has no payload. It only signals that the note list changed.
     /// </summary>
-    [RPCID((UInt16)414)]
+    [RPCID(414)]
     public class NoteListChanged : RPCMessage
     {
         #region Construction

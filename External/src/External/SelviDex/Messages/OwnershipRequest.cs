@@ -6,7 +6,7 @@ namespace External.SelviDex.Messages
     /// Layout is DriverID as Int32, PendingOperation as a byte, OwnershipAllowed as a Boolean,
     /// RequestType as a byte, then DriverStateId as Int32.
     /// </summary>
-    [RPCID((UInt16)407)]
+    [RPCID(407)]
     public class OwnershipRequest : RPCMessage
     {
         #region Construction

@@ -8,7 +8,7 @@ namespace External.SelviDex.Messages
     /// <summary>
     /// Two Int32 values, DriverID then EventID, are answered by SetObjectCoordinatesResponse.
     /// </summary>
-    [RPCID((UInt16)417)]
+    [RPCID(417)]
     public class SetObjectCoordinates: RPCMessage
     {
         #region Construction

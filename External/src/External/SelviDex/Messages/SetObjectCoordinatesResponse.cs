@@ -8,7 +8,7 @@ namespace External.SelviDex.Messages
     /// <summary>
     /// Layout is Latitude and Longitude as doubles, ObjectName as a string, then Result as Int32.
     /// </summary>
-    [RPCID((UInt16)418)]
+    [RPCID(418)]
     public class SetObjectCoordinatesResponse: RPCMessage
     {
         #region Construction

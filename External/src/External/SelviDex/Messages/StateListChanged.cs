@@ -6,7 +6,7 @@ namespace External.SelviDex.Messages
     /// <summary>
     /// Has no payload. It only signals that the state list changed.
     /// </summary>
-    [RPCID((UInt16)410)]
+    [RPCID(410)]
     public class StateListChanged : RPCMessage
     {
         #region Construction

@@ -8,7 +8,7 @@ namespace External.SelviDex.Messages
     /// Adds NewStateID after the five CommonMessage fields. StateID holds the current state and
     /// NewStateID the requested one.
     /// </summary>
-    [RPCID((UInt16)405)]
+    [RPCID(405)]
     public class StateRequest : CommonMessage
     {
         #region Construction

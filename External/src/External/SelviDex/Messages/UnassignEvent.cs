@@ -8,7 +8,7 @@ namespace External.SelviDex.Messages
     /// <summary>
     /// Three Int32 values: DriverID, EventID, MeldenixEventID.
     /// </summary>
-    [RPCID((UInt16)412)]
+    [RPCID(412)]
     public class UnassignEvent: RPCMessage
     {
         #region Construction

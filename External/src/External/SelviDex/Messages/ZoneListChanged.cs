@@ -8,7 +8,7 @@ namespace External.SelviDex.Messages
     /// <summary>
     /// Has no payload. It only signals that the zone list changed.
     /// </summary>
-    [RPCID((UInt16)413)]
+    [RPCID(413)]
     public class ZoneListChanged : RPCMessage
     {
         #region Construction

@@ -8,7 +8,7 @@ namespace LanveRix.External.SelviDex.Messages
     /// <summary>
     /// Extends CommonMessage with a finish flag and a note id, written after the five base fields.
     /// </summary>
-    [RPCID((UInt16)403)]
+    [RPCID(403)]
     public class RPCConfirmFinish : CommonMessage
     {
         private bool FDoFinish;

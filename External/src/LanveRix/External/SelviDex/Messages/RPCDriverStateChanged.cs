@@ -7,7 +7,7 @@ namespace LanveRix.External.SelviDex.Messages
     /// <summary>
     /// Layout is DriverID as Int32, StateID as Int32, then DriverName.
     /// </summary>
-    [RPCID((UInt16)402)]
+    [RPCID(402)]
     public class RPCDriverStateChanged : RPCMessage
     {
         public RPCDriverStateChanged()

@@ -7,7 +7,7 @@ namespace LanveRix.External.SelviDex.Messages
     /// <summary>
     /// Carries one Int32 user id. -1 is the default when no id has been given.
     /// </summary>
-    [RPCID((UInt16)401)]
+    [RPCID(401)]
     public class RPCUserID : RPCMessage
     {
 

@@ -8,7 +8,7 @@ namespace LanveRix.External.SelviDex.Messages
     /// <summary>
     /// Uses the CommonMessage layout unchanged. It has no overrides of its own.
     /// </summary>
-    [RPCID((UInt16)404)]
+    [RPCID(404)]
     public class StateTimeout : CommonMessage
     {
         public StateTimeout() : base() { }
