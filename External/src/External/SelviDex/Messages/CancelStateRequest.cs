@@ -1,5 +1,4 @@
 using System;
-using External.SelviDex.Messages;
 using LanveRix.RPC;
 
 namespace External.SelviDex.Messages

@@ -1,6 +1,5 @@
 using System;
 using LanveRix.RPC;
-using External.SelviDex.Messages;
 
 namespace External.SelviDex.Messages
 {

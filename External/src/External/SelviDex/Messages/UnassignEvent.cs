@@ -1,7 +1,5 @@
 using System;
-using External.SelviDex.Messages;
 using LanveRix.RPC;
-using External.SelviDex.Messages;
 
 namespace External.SelviDex.Messages
 {
