@@ -40,11 +40,7 @@ namespace LanveRix.External.SelviDex.Messages
         public int UserID
         {
             get { return FUserID; }
-            set
-            {
-                // Round-trips the value through its decimal text, which yields the same int.
-                FUserID = Int32.Parse(value.ToString());
-            }
+            set { FUserID = value; }
         }
     }
 }
