@@ -453,7 +453,7 @@ namespace ClientMap
       this.objectListHeaderPnl.Name = "objectListHeaderPnl";
       this.objectListHeaderPnl.Size = new System.Drawing.Size(116, 25);
       this.objectListHeaderPnl.TabIndex = 0;
-      this.objectListHeaderPnl.MouseClick += new System.Windows.Forms.MouseEventHandler(this.panel1_MouseClick);
+      this.objectListHeaderPnl.MouseClick += new System.Windows.Forms.MouseEventHandler(this.objectListHeaderPnl_MouseClick);
       // 
       // flowLayoutPanel1
       // 
@@ -522,7 +522,7 @@ namespace ClientMap
       this.objectListHeaderLab.Size = new System.Drawing.Size(67, 18);
       this.objectListHeaderLab.TabIndex = 0;
       this.objectListHeaderLab.Text = "Objektai";
-      this.objectListHeaderLab.MouseClick += new System.Windows.Forms.MouseEventHandler(this.panel1_MouseClick);
+      this.objectListHeaderLab.MouseClick += new System.Windows.Forms.MouseEventHandler(this.objectListHeaderPnl_MouseClick);
       // 
       // objectListLst
       // 

@@ -197,7 +197,7 @@ namespace ClientMap
       LogHandler.Log(String.Format("Object or zone header clicked. Combined view? [{0}]", Preferences.CombinedView));
     }
 
-    private void panel1_MouseClick(object sender, MouseEventArgs e)
+    private void objectListHeaderPnl_MouseClick(object sender, MouseEventArgs e)
     {
       HandleObjectZoneHeaderClick(true);
     }
