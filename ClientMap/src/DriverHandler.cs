@@ -77,16 +77,16 @@ namespace ClientMap
                     else
                     {
                         driver.Apply(parts);
-                        bool dhc = driver.Changed;
-                        bool dnc = driver.NameChanged;
-                        if (dhc)
+                        bool changed = driver.Changed;
+                        bool nameChanged = driver.NameChanged;
+                        if (changed)
                         {
                             updatedDrivers.Add(driver);
                         }
-                        if (dnc)
+                        if (nameChanged)
                         {
                             updatedNameDrivers.Add(driver.IMEI);
-                            if (!dhc)
+                            if (!changed)
                             {
                                 // A name change alone still needs a marker update, because the
                                 // tooltip shows the name. Adding the driver only once prevents a
