@@ -55,7 +55,7 @@ namespace ClientMap
                 return;
             }
 
-            Name = DecodeHTML(AData[AData.Length - 1]);
+            Name = DecodeURL(AData[AData.Length - 1]);
             PolygonID = AData[AData.Length - 2];
             var separator = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
             try
@@ -118,7 +118,7 @@ namespace ClientMap
         /// <summary>
         /// Undoes percent escapes, so "North%20Zone" becomes "North Zone".
         /// </summary>
-        private string DecodeHTML(string AData)
+        private string DecodeURL(string AData)
         {
             return Uri.UnescapeDataString(AData);
         }
