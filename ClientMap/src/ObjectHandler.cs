@@ -549,7 +549,7 @@ namespace ClientMap
                 {
                     // create a new meldenix marker
                     MeldenixObjectMarker currentMarker = new MeldenixObjectMarker(
-                        new PointLatLng((double)iObject.Latitude, (double)iObject.Longitude),
+                        new PointLatLng(iObject.Latitude, iObject.Longitude),
                         ((iObject.Status == (int)MeldenixObject.ObjectStatus.ALARM) ? Resources.reddot : Resources.greendot),
                         iObject.ID,
                         iObject.Notes);

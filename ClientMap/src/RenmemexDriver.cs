@@ -21,7 +21,7 @@ namespace ClientMap
             {
                 // Speed is divided by 1000 and multiplied by 60, so Speed 20000 gives "1200". An
                 // empty speed field is stored as -1, which shows as "-0.06".
-                return (((float)Speed / (float)1000) * (float)60).ToString();
+                return (((float)Speed / 1000) * 60).ToString();
             }
         }
         public bool Lights { get; set; }
