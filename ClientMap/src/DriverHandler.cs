@@ -58,7 +58,7 @@ namespace ClientMap
 
             // Records are separated by '|'. Records with fewer than four fields have no IMEI, so
             // they are skipped. IMEI is the key for matching records.
-            string[] driverCollectionParts = AData.Split(new char[1]{'|'});
+            string[] driverCollectionParts = AData.Split('|');
             foreach (string driverData in driverCollectionParts)
             {
                 string[] parts = driverData.Split(';');
