@@ -75,8 +75,7 @@ namespace ClientMap
             {
                 string valStr = AData[1];
                 valStr = valStr.Replace('.', separator[0]).Replace(',', separator[0]);
-                float val = Convert.ToSingle(valStr);
-                Latitude = val;
+                Latitude = Convert.ToSingle(valStr);
             }
             catch
             {
@@ -92,8 +91,7 @@ namespace ClientMap
             {
                 string valStr = AData[2];
                 valStr = valStr.Replace('.', separator[0]).Replace(',', separator[0]);
-                float val = Convert.ToSingle(valStr);
-                Longitude = val;
+                Longitude = Convert.ToSingle(valStr);
             }
             catch
             {
