@@ -423,24 +423,24 @@ namespace DriverManager
         /// </summary>
         private void FMap_OnMarkerLeave(GMapMarker item)
         {
-            ManagerClass.InvokeThis(FParent, FParent, (Action)(() =>
+            ManagerClass.InvokeThis(FParent, FParent, () =>
             {
                 if (item is MeldenixNavMarker)
                 {
                     (item as MeldenixNavMarker).Leave();
                 }
-            }));
+            });
         }
 
         private void FMap_OnMarkerEnter(GMapMarker item)
         {
-            ManagerClass.InvokeThis(FParent, FParent, (Action)(() =>
+            ManagerClass.InvokeThis(FParent, FParent, () =>
             {
                 if (item is MeldenixNavMarker)
                 {
                     (item as MeldenixNavMarker).Enter();
                 }
-            }));
+            });
         }
 
         /// <summary>
@@ -450,13 +450,13 @@ namespace DriverManager
         {
             if (e.Button == MouseButtons.Left)
             {
-                ManagerClass.InvokeThis(FParent, FParent, (Action)(() =>
+                ManagerClass.InvokeThis(FParent, FParent, () =>
                 {
                     if (item is MeldenixNavMarker)
                     {
                         (item as MeldenixNavMarker).Click();
                     }
-                }));
+                });
             }
         }
 
@@ -574,7 +574,7 @@ namespace DriverManager
                 DataColumn GSMAliveCol = ADrivers.Columns["GSM"];
                 DataColumn DriverNameCol = ADrivers.Columns["DriverName"];
 
-                ManagerClass.InvokeThis(FParent, FParent, (Action)(() =>
+                ManagerClass.InvokeThis(FParent, FParent, () =>
                 {
                     // Collects the IDs that end up with a marker in this call; the sweep at the
                     // end removes every other marker.
@@ -685,7 +685,7 @@ namespace DriverManager
                             FDriverMarkers.Markers.RemoveAt(i);
                         }
                     }
-                }));
+                });
             }
             catch (Exception ex)
             {
@@ -745,7 +745,7 @@ namespace DriverManager
         /// </summary>
         public void PanToDriver(Int32 ADriverID)
         {
-            ManagerClass.InvokeThis(FParent, FParent, (Action)delegate()
+            ManagerClass.InvokeThis(FParent, FParent, delegate()
             {
                 GMapMarker _dm = FDriverMarkers.Markers.Where(m => (m as GMapMarkerImage).ID == ADriverID).FirstOrDefault();
 
@@ -1000,7 +1000,7 @@ namespace DriverManager
         {
             while (EnabledMapRefresh)
             {
-                ManagerClass.InvokeThis(FParent, FParent, (Action)(() =>
+                ManagerClass.InvokeThis(FParent, FParent, () =>
                 {
                     List<DateTime> forRemoval = new List<DateTime>();
                     //Drivers
@@ -1065,7 +1065,7 @@ namespace DriverManager
                     {
                         HandleObjectMarkerUpdates();
                     }
-                }));
+                });
                 Thread.Sleep(0500);
             }
         }
@@ -1081,7 +1081,7 @@ namespace DriverManager
         {
             try
             {
-                ManagerClass.InvokeThis(FParent, FParent, (Action)(() =>
+                ManagerClass.InvokeThis(FParent, FParent, () =>
                 {
                     DateTime now = DateTime.Now;
 
@@ -1110,7 +1110,7 @@ namespace DriverManager
                     {
                         FQueue.Add(now, new List<Int32>() { ADriverID }); ;
                     }
-                }));
+                });
             }
             catch (Exception ex)
             {
@@ -1152,7 +1152,7 @@ namespace DriverManager
         /// </summary>
         public void RestoreLocation()
         {
-            ManagerClass.InvokeThis(FParent, FParent, (Action)(() =>
+            ManagerClass.InvokeThis(FParent, FParent, () =>
             {
                 FMap.SuspendLayout();
                 try
@@ -1165,7 +1165,7 @@ namespace DriverManager
                 {
                     FMap.ResumeLayout();
                 }
-            }));
+            });
         }
 
         /// <summary>
@@ -1466,7 +1466,7 @@ namespace DriverManager
         /// </summary>
         public void CenterObjectAndDriver(Int32 AObjectId, Int32 ADriverId)
         {
-            ManagerClass.InvokeThis(FParent, FParent, (Action)delegate ()
+            ManagerClass.InvokeThis(FParent, FParent, delegate ()
             {
                 ManagerClass.DoLog(String.Format("Center object '{0}' and driver '{1}'.", AObjectId, ADriverId));
 
@@ -1534,7 +1534,7 @@ namespace DriverManager
         /// </summary>
         public void DrawBaseObjectMarkers(DataTable AObjects)
         {
-            ManagerClass.InvokeThis(FParent, FParent, (Action)(() =>
+            ManagerClass.InvokeThis(FParent, FParent, () =>
             {
                 try
                 {
@@ -1687,7 +1687,7 @@ namespace DriverManager
                 {
                     ManagerClass.DoLog("Error occured while trying to draw base object markers. " + ex.Message);
                 }
-            }));
+            });
         }
 
         /// <summary>
@@ -1707,10 +1707,10 @@ namespace DriverManager
         /// </summary>
         public void AddObjectToBeUpdated(Int32 AID)
         {
-            ManagerClass.InvokeThis(FParent, FParent, (Action)(() =>
+            ManagerClass.InvokeThis(FParent, FParent, () =>
             {
                 FObjectMarkerQueue.Add(AID);
-            }));
+            });
         }
 
         /// <summary>
@@ -1761,13 +1761,13 @@ namespace DriverManager
             byte[] ObjectNo = BitConverter.GetBytes(prc[0]);
             byte[] ObjectYes = BitConverter.GetBytes(prc[1]);
 
-            Color unknownColorA = System.Drawing.Color.FromArgb(255, (int)ObjectOther[0], (int)ObjectOther[1], (int)ObjectOther[2]);
+            Color unknownColorA = System.Drawing.Color.FromArgb(255, ObjectOther[0], ObjectOther[1], ObjectOther[2]);
             // The B colour lies halfway from each A channel to 255, rounded down: a channel of 100
             // gives floor(77.5 + 100) = 177, and a channel of 0 gives 127.
             Color unknownColorB = System.Drawing.Color.FromArgb(255, (int)Math.Floor(((255 - ObjectOther[0]) / 2.0) + ObjectOther[0]), (int)Math.Floor(((255 - ObjectOther[1]) / 2.0) + ObjectOther[1]), (int)Math.Floor(((255 - ObjectOther[2]) / 2.0) + ObjectOther[2]));
-            Color OpenColorA = System.Drawing.Color.FromArgb(255, (int)ObjectNo[0], (int)ObjectNo[1], (int)ObjectNo[2]);
+            Color OpenColorA = System.Drawing.Color.FromArgb(255, ObjectNo[0], ObjectNo[1], ObjectNo[2]);
             Color OpenColorB = System.Drawing.Color.FromArgb(255, (int)Math.Floor(((255 - ObjectNo[0]) / 2.0) + ObjectNo[0]), (int)Math.Floor(((255 - ObjectNo[1]) / 2.0) + ObjectNo[1]), (int)Math.Floor(((255 - ObjectNo[2]) / 2.0) + ObjectNo[2]));
-            Color ClosedColorA = System.Drawing.Color.FromArgb(255, (int)ObjectYes[0], (int)ObjectYes[1], (int)ObjectYes[2]);
+            Color ClosedColorA = System.Drawing.Color.FromArgb(255, ObjectYes[0], ObjectYes[1], ObjectYes[2]);
             Color ClosedColorB = System.Drawing.Color.FromArgb(255, (int)Math.Floor(((255 - ObjectYes[0]) / 2.0) + ObjectYes[0]), (int)Math.Floor(((255 - ObjectYes[1]) / 2.0) + ObjectYes[1]), (int)Math.Floor(((255 - ObjectYes[2]) / 2.0) + ObjectYes[2]));
 
             // Each image is passed to ManagerClass.ChangeColour twice, once with color1 and its A
@@ -1791,7 +1791,7 @@ namespace DriverManager
         /// </summary>
         private void HandleObjectMarkerVisibilityChange()
         {
-            ManagerClass.InvokeThis(FParent, FParent, (Action)(() =>
+            ManagerClass.InvokeThis(FParent, FParent, () =>
             {
                 if (FBaseObjectMarkers.Markers.Count == 0 && FHiddenObjects.Count == 0)
                 {
@@ -1862,7 +1862,7 @@ namespace DriverManager
                 }
                 ManagerClass.DoLog(String.Format("Additional {0} object(s) shown.", propagate_show.Count));
                 propagate_show.Clear();
-            }));
+            });
         }
 
         /// <summary>
@@ -1874,7 +1874,7 @@ namespace DriverManager
         /// </summary>
         private void HandleObjectMarkerUpdates()
         {
-            ManagerClass.InvokeThis(FParent, FParent, (Action)(() =>
+            ManagerClass.InvokeThis(FParent, FParent, () =>
            {
                Dictionary<Int32, Tuple<TObjectState, Boolean>> states = null;
                Boolean wasUpdated = false;
@@ -2086,7 +2086,7 @@ namespace DriverManager
                    ManagerClass.DoLog("Object marker overlay was not visible - showing.");
                    FBaseObjectMarkers.IsVisibile = true;
                }
-           }));
+           });
         }
 
         /// <summary>
@@ -2098,7 +2098,7 @@ namespace DriverManager
         /// </summary>
         public void ShowBaseObjectMarkers(Boolean AShow, List<TObjectState> AStatesToShow)
         {
-            ManagerClass.InvokeThis(FParent, FParent, (Action)(() =>
+            ManagerClass.InvokeThis(FParent, FParent, () =>
             {
                 if (!AShow)
                 {
@@ -2135,7 +2135,7 @@ namespace DriverManager
                 ManagerClass.DoLog("Preparing to show object markers.");                
 
                 FShowBaseObjectMarkers = true;
-            }));
+            });
         }
 
         /// <summary>
@@ -2166,7 +2166,7 @@ namespace DriverManager
         /// </summary>
         private void CheckObjectAlarmStates()
         {
-            ManagerClass.InvokeThis(FParent, FParent, (Action)(() =>
+            ManagerClass.InvokeThis(FParent, FParent, () =>
             {
                 if (OnRequestObjectAlarms != null)
                 {
@@ -2186,7 +2186,7 @@ namespace DriverManager
                         }
                     }
                 }
-            }));
+            });
         }
 
         /// <summary>

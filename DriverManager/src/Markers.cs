@@ -261,7 +261,7 @@ namespace DriverManager
                 }
 
                 // Process new lines
-                ToolTipText = " " + ((string)tooltip.Replace("[n]", Environment.NewLine + " ")).TrimEnd();
+                ToolTipText = " " + tooltip.Replace("[n]", Environment.NewLine + " ").TrimEnd();
                 HandleTooltipVisibility();
             }
 
