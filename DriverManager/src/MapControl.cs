@@ -596,7 +596,7 @@ namespace DriverManager
                             // A driver with no GPS string, no GSM value or a GSM value of exactly
                             // OFF is taken off the map. It is not added to _processedDrivers
                             // either, so the final sweep would remove its marker anyway.
-                            if (String.IsNullOrEmpty(LastGPS) || String.IsNullOrEmpty(GSMAlive) || GSMAlive.ToString().Equals("OFF"))
+                            if (String.IsNullOrEmpty(LastGPS) || String.IsNullOrEmpty(GSMAlive) || GSMAlive.Equals("OFF"))
                             {
                                 if (_marker != null)
                                 {
@@ -605,7 +605,7 @@ namespace DriverManager
                             }
                             else
                             {
-                                Int32 vStatePriority = StatePriority != null ? Convert.ToInt32((Int32)StatePriority) : 1;
+                                Int32 vStatePriority = StatePriority != null ? (Int32)StatePriority : 1;
                                 Int32 DriverIDValue = Convert.ToInt32(DriverID);
 
                                 // LastGPS is used as four '_'-separated parts: date, time,
@@ -639,7 +639,7 @@ namespace DriverManager
                                 // is kept.
                                 if (AMaxInactiveTime != 0)
                                 {
-                                    TimeSpan _t = TimeSpan.FromMinutes(Convert.ToDouble(AMaxInactiveTime));
+                                    TimeSpan _t = TimeSpan.FromMinutes(AMaxInactiveTime);
                                     if (Convert.ToDateTime(parts[0] + " " + parts[1]) + _t < DateTime.Now)
                                     {
                                         //delete marker
@@ -796,7 +796,7 @@ namespace DriverManager
                         && (Longitude != null))
                     {
                         Int32 vDriverID = Convert.ToInt32(DriverID);
-                        DateTime vTime = Convert.ToDateTime(Time.Value);
+                        DateTime vTime = Time.Value;
                         Double vLatitude = ManagerClass.GetDouble(Latitude);
                         Double vLongitude = ManagerClass.GetDouble(Longitude);
 

@@ -432,7 +432,7 @@ namespace DriverManager
                                             if (DriverCount > 0)
                                             {
                                                 ManagerClass.DoLog(string.Format("There are {0} drivers currently assigned to this event so it will not be finished yet.",
-                                                    Convert.ToInt32(DriverCount)));
+                                                    DriverCount));
                                                 return;
                                             }
 

@@ -757,7 +757,7 @@ namespace DriverManager
             foreach (DataGridViewRow aRow in FZoneListGrid.Rows)
             {
                 // A null ID or name cell makes ToString throw.
-                if (aRow.Cells["ZoneIdCol"].Value.ToString().Equals(zId.ToString()) && aRow.Cells["ZoneNameCol"].Value.ToString().Equals(zName))
+                if (aRow.Cells["ZoneIdCol"].Value.ToString().Equals(zId) && aRow.Cells["ZoneNameCol"].Value.ToString().Equals(zName))
                 {
                     aRow.Selected = true;
                     break;
