@@ -113,8 +113,7 @@ namespace DriverManager
                 return false;
             }
             
-            bool res = ((FMessage.DriverID == ADriverID) && (FMessage.StateID == AStateID));
-            return res;
+            return ((FMessage.DriverID == ADriverID) && (FMessage.StateID == AStateID));
         }
 
         public int DriverID

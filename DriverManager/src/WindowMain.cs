@@ -413,7 +413,6 @@ namespace DriverManager {
         }
 
         private bool CanAssignEvent(int ADriverID) {
-            var connectionString = ManagerClass.GConnectionString;
             var meldenixEventId = ManagerClass.EventID;
 
             // Event and driver IDs below 1 mean no valid selection, and nothing is queried.
