@@ -2174,14 +2174,14 @@ namespace DriverManager
                     {
                         if (FBaseObjectMarkers.IsVisibile)
                         {
-                            List<Int32> NotRequested = OnRequestObjectAlarms();
+                            List<Int32> alarmedObjects = OnRequestObjectAlarms();
                             foreach (ObjectMarker om in FBaseObjectMarkers.Markers)
                             {
-                                _AddObjectMarkerToQueue(om, NotRequested);
+                                _AddObjectMarkerToQueue(om, alarmedObjects);
                             }
                             foreach (ObjectMarker om in FHiddenObjects)
                             {
-                                _AddObjectMarkerToQueue(om, NotRequested);
+                                _AddObjectMarkerToQueue(om, alarmedObjects);
                             }
                         }
                     }
