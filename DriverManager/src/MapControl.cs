@@ -1066,7 +1066,7 @@ namespace DriverManager
                         HandleObjectMarkerUpdates();
                     }
                 });
-                Thread.Sleep(0500);
+                Thread.Sleep(500);
             }
         }
 
